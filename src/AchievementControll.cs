@@ -80,8 +80,8 @@ public class AchievementControll : MonoBehaviour
 
     public void UpdateMoneyRelatedAchievement(int amount, MoneyAchievement.MoneyAchievementType type)
     {
-        // Slot 0 holds money earned; every other type goes to slot 1.
-        if (type == MoneyAchievement.MoneyAchievementType.moneyEarned)
+        // Slot 0 holds dollars collected; every other type goes to slot 1.
+        if (type == MoneyAchievement.MoneyAchievementType.dollarsCollected)
         {
             moneyAchievements[0].UpdateAchievementProgress(amount);
         }
@@ -94,7 +94,7 @@ public class AchievementControll : MonoBehaviour
     public void UpdateUnlocksAchievement(int number, UnlocksAchievement.UnlocksAchievementType type)
     {
         // Slot 0 holds vehicle unlocks; every other type goes to slot 1.
-        if (type == UnlocksAchievement.UnlocksAchievementType.vehicleUnlocks)
+        if (type == UnlocksAchievement.UnlocksAchievementType.unlockVehicle)
         {
             unlocksAchievements[0].UpdateAchievementProgress(number);
         }
@@ -106,8 +106,8 @@ public class AchievementControll : MonoBehaviour
 
     public void UpdateUpgradesAchievement(int number, UpgradesAchievement.UpgradesAchievementType type)
     {
-        // Slot 0 holds upgradesAchievement; every other type goes to slot 1.
-        if (type == UpgradesAchievement.UpgradesAchievementType.upgradesAchievement)
+        // Slot 0 holds fully upgraded vehicles; every other type goes to slot 1.
+        if (type == UpgradesAchievement.UpgradesAchievementType.fullyUpgraded)
         {
             upgradesAchievements[0].UpdateAchievementProgress(number);
         }

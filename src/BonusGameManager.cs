@@ -541,7 +541,7 @@ public class BonusGameManager : MonoBehaviour
 		timer.StopTimer ();
 		distance = distancePassed;
         AchievementControll.instance.UpdateLevelsCompletedAchievement(1);
-        AchievementControll.instance.UpdatePerformancesAchievement(flipsPerformed, InGamePerformancesAchievement.InGamePerformancesType.flips);
+        AchievementControll.instance.UpdatePerformancesAchievement(flipsPerformed, InGamePerformancesAchievement.InGamePerformancesType.frontFlips);
         AchievementControll.instance.UpdatePerformancesAchievement(backFlipsPerformed, InGamePerformancesAchievement.InGamePerformancesType.backFlips);
         AchievementControll.instance.UpdatePerformancesAchievement(airTimePerformed, InGamePerformancesAchievement.InGamePerformancesType.airTime);
         DataStorage.current.restartCounter++;

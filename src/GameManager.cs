@@ -599,7 +599,7 @@ public class GameManager : MonoBehaviour
         DataStorage.current.restartCounter++;
 
         AchievementControll.instance.UpdateLevelsCompletedAchievement(1);
-        AchievementControll.instance.UpdatePerformancesAchievement(flipsPerformed, InGamePerformancesAchievement.InGamePerformancesType.flips);
+        AchievementControll.instance.UpdatePerformancesAchievement(flipsPerformed, InGamePerformancesAchievement.InGamePerformancesType.frontFlips);
         AchievementControll.instance.UpdatePerformancesAchievement(backFlipsPerformed, InGamePerformancesAchievement.InGamePerformancesType.backFlips);
         AchievementControll.instance.UpdatePerformancesAchievement(airTimePerformed, InGamePerformancesAchievement.InGamePerformancesType.airTime);
     }

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game through the host, as a user at the command line would, on a data folder of its
+/// own, and keeps what the engine printed.
+/// </summary>
+static class Play
+{
+    static StringWriter printed = new StringWriter();
+
+    public static string NewDataFolder()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", path);
+        return path;
+    }
+
+    /// <summary>Starts the host on the current data folder and goes past the splash to the menu.</summary>
+    public static void ToMenu()
+    {
+        printed = new StringWriter();
+        Engine.output = printed;
+        GameHost.Boot();
+        Do("wait 7", "click StartButton", "wait 1");
+    }
+
+    /// <summary>Carries out the commands and returns what they printed.</summary>
+    public static string Do(params string[] lines)
+    {
+        int from = printed.ToString().Length;
+        foreach (string line in lines) GameHost.Execute(line);
+        return printed.ToString().Substring(from);
+    }
+
+    public static T Live<T>() where T : Component => (T)GameHost.Live(typeof(T));
+
+    public static string Text(string objectName) => GameObject.Find(objectName)?.GetComponent<TMPro.TextMeshProUGUI>()?.text;
+
+    /// <summary>From the menu into world 1 and the vehicle in slot 1, on its level panel.</summary>
+    public static void ToLevels(int vehicleSlot = 1) =>
+        Do("call MainMenuScript.TogglePlayButton", "click WorldButton1", "wait 1", "click VehicleButton" + vehicleSlot, "call MainMenuScript.PanelsNavigation 8");
+
+    /// <summary>Selects a level, taps to play and holds the gas until the win screen is done.</summary>
+    public static void WinLevel(int button = 1)
+    {
+        Do("click LevelButton" + button, "wait 3", "click TapToPlay", "hold GasButton 14", "wait 10");
+    }
+
+    public static void NoErrors() => Xunit.Assert.Empty(Engine.errors.Select(e => e.ToString()));
+}
