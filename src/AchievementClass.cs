@@ -22,4 +22,17 @@ public class AchievementClass
         isReady = false;
         achievementTier = 1;
     }
+
+    // Two records are the same achievement when their IDs match, so listOfAchievements.Contains
+    // finds the saved record for an ID.
+    public override bool Equals(object obj)
+    {
+        AchievementClass other = obj as AchievementClass;
+        return other != null && other.achievementID == achievementID;
+    }
+
+    public override int GetHashCode()
+    {
+        return achievementID;
+    }
 }
