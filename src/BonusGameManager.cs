@@ -116,7 +116,7 @@ public class BonusGameManager : MonoBehaviour
             bonusLevel.firstVisit = false;
         }
         SoundManager.instance.UpdateAudio();
-        SoundManager.instance.PlayMusic(SoundManager.instance.GameBg[DataStorage.current.vehicleSelected]);
+        SoundManager.instance.PlayMusic(SoundManager.instance.GameBg[DataStorage.current.vehicleSelected - 1]);
 	}
 
     void Update ()
@@ -473,6 +473,7 @@ public class BonusGameManager : MonoBehaviour
         Player.instance.EnableEngineSound(true);
         startPanel.SetActive (false);
 		buttonPause.SetActive (true);
+        timer.StartTimer();
 	}
 	
 	//Pause the game
@@ -600,7 +601,7 @@ public class BonusGameManager : MonoBehaviour
                 DataStorage.current.restartCounter = 0;
             }
             DataStorage.current.bonusLevelCleared = false;
-            DataStorage.current.sceneToLoad = ReferencesScript.GAME_SCENE;
+            DataStorage.current.sceneToLoad = ReferencesScript.BONUS_SCENE;
             SceneManager.LoadScene(ReferencesScript.LOADING_SCENE);
         }
         else

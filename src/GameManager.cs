@@ -203,6 +203,8 @@ public class GameManager : MonoBehaviour
 
         startPanel.SetActive(false);
         pauseButton.SetActive(true);
+
+        timer.StartTimer();
     }
 
     // Methods to navigate between levels

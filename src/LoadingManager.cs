@@ -29,6 +29,7 @@ public class LoadingManager : MonoBehaviour {
 			hintID = (hintID + 1) % (ReferencesScript.hintsList.Length);
 		}
 		hintText.text = ReferencesScript.hintsList [hintID];
+		DataStorage.current.hintID = hintID;
 		yield return new WaitForSeconds (1f);
 		asyncOp = SceneManager.LoadSceneAsync (DataStorage.current.sceneToLoad);
 		asyncOp.allowSceneActivation = false;

@@ -1160,7 +1160,7 @@ public class MainMenuScript : MonoBehaviour {
         }
         if(bonusUnlockWheel)
         {
-            DataStorage.current.listOfWheels[wheelToUnlock].isLocked = false;
+            DataStorage.current.listOfWheels[wheelToUnlock - 1].isLocked = false;
             BonusLevels.instance.UpdateRequirements();
             SetUnlockItem(false, false, false);
             SetUnlockItemBonusStage(false,false);

@@ -36,6 +36,7 @@ public class SimpleHideSplash : MonoBehaviour
         if (DataStorage.current.firstLoad == true)
         {
             hintText.text = ReferencesScript.hintsList[0];
+            DataStorage.current.hintID = 0;
         }
         else
         {
@@ -46,6 +47,7 @@ public class SimpleHideSplash : MonoBehaviour
                 randomHint = (randomHint + 1) % ReferencesScript.hintsList.Length;
 
             hintText.text = ReferencesScript.hintsList[randomHint].ToString();
+            DataStorage.current.hintID = randomHint;
             
         }
             

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Level countdown. It starts stopped and only runs after StartTimer. The start value comes from
-/// the level object tagged "Level".
+/// Level countdown. It starts stopped and runs from StartTimer, which Tap to play calls. The start
+/// value comes from the level object tagged "Level".
 /// </summary>
 public class TimerScript : MonoBehaviour
 {

@@ -14,7 +14,14 @@ public class WhosHittingMe : MonoBehaviour
             if (!collected)
             {
                 collected = true;
-                GameManager.instance.CollectCoin();
+                if (DataStorage.current.gameMode == "Classic")
+                {
+                    GameManager.instance.CollectCoin();
+                }
+                else
+                {
+                    BonusGameManager.instance.CollectCoin();
+                }
             }
             GetComponent<Animator>().SetTrigger("isPickedUp");
         }

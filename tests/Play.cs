@@ -53,3 +53,16 @@ static class Play
 
     public static void NoErrors() => Xunit.Assert.Empty(Engine.errors.Select(e => e.ToString()));
 }
+
+static class Bonus
+{
+    /// <summary>Gives the bonus level of a world at a stage, as clearing the world does, and opens it from the map.</summary>
+    public static void Open(int world, int stage)
+    {
+        DataStorage.current.listOfBonusLevels.Add(new BonusLevelClass(world) { currentLevel = stage });
+        Play.Do("call BonusLevels.OnBonusButtonClicked " + world, "wait 4");
+    }
+
+    /// <summary>Plays the open bonus stage: two fuel, the loading screen, then the drive to the flag.</summary>
+    public static void Drive() => Play.Do("call BonusLevels.PlayBonusStage", "wait 3", "click TapToPlay", "hold GasButton 14");
+}
