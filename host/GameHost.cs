@@ -84,9 +84,19 @@ public static partial class GameHost
         catch (TargetInvocationException e) { Engine.Fail(e.InnerException); }
     }
 
+    // "parent/child" names an object among the children of another, where names repeat.
+    static GameObject Find(string name)
+    {
+        string[] path = name.Split('/');
+        GameObject found = GameObject.Find(path[0]);
+        foreach (string part in path.Skip(1))
+            found = found?.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == part);
+        return found;
+    }
+
     static void Click(string name)
     {
-        Button button = GameObject.Find(name)?.GetComponent<Button>();
+        Button button = Find(name)?.GetComponent<Button>();
         if (button == null || !button.enabled || !button.interactable)
         {
             Engine.Print("nothing to click: " + name);
@@ -98,7 +108,7 @@ public static partial class GameHost
 
     static void Hold(string name, float seconds)
     {
-        GameObject target = GameObject.Find(name);
+        GameObject target = Find(name);
         if (target == null || Camera.main == null)
         {
             Engine.Print("nothing to hold: " + name);
@@ -115,7 +125,7 @@ public static partial class GameHost
     {
         Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
         int frames = Mathf.CeilToInt(seconds / Engine.FrameTime);
-        float start = 400;
+        float start = pixels < 0 ? 100 - pixels : 400;
         for (int i = 1; i <= frames && !Engine.quitRequested; i++)
         {
             float before = start + pixels * (i - 1) / frames;

@@ -117,6 +117,7 @@ public static partial class GameHost
             menu.worldSelectButtons[i].name = "WorldButton" + world;
             menu.worldSelectButtons[i].transform.SetParent(menu.panelWorldSelect.transform, false);
             Wire(menu.worldSelectButtons[i], () => menu.ChooseTerrain(world));
+            menu.worldSelectButtons[i].transform.GetChild(0).name = "WorldButton" + world + "Lock";
             Wire(menu.worldSelectButtons[i].transform.GetChild(0).gameObject, menu.OnLockedWorldClicked);
             menu.bonusSelectButtons[i].name = "BonusButton" + world;
             menu.bonusSelectButtons[i].transform.SetParent(menu.panelWorldSelect.transform, false);

@@ -81,16 +81,17 @@ public class DataStorage
     public string sceneToLoad = "Main_Menu";
 
     /// <summary>
-    /// Optional fields let older save files load; their values come from SetValuesOnDeserializing.
+    /// Optional fields let older save files load; their values come from SetValuesOnDeserializing,
+    /// and a new game starts with the same ones.
     /// </summary>
     [OptionalField(VersionAdded = 2)]
-    public int vehicleNotificationID;
+    public int vehicleNotificationID = 1;
     [OptionalField(VersionAdded = 2)]
-    public int dailyNotificationID;
+    public int dailyNotificationID = 2;
     [OptionalField(VersionAdded = 2)]
-    public int timedNotificationID;
+    public int timedNotificationID = 3;
     [OptionalField(VersionAdded = 2)]
-    public int refuelNotificationID;
+    public int refuelNotificationID = 4;
 
     [OptionalField(VersionAdded = 2)]
     public bool disablePopUps;

@@ -37,6 +37,8 @@ static class Play
         return printed.ToString().Substring(from);
     }
 
+    public static string Printed => printed.ToString();
+
     public static T Live<T>() where T : Component => (T)GameHost.Live(typeof(T));
 
     public static string Text(string objectName) => GameObject.Find(objectName)?.GetComponent<TMPro.TextMeshProUGUI>()?.text;
