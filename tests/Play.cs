@@ -68,3 +68,29 @@ static class Bonus
     /// <summary>Plays the open bonus stage: two fuel, the loading screen, then the drive to the flag.</summary>
     public static void Drive() => Play.Do("call BonusLevels.PlayBonusStage", "wait 3", "click TapToPlay", "hold GasButton 14");
 }
+
+static class Drive
+{
+    /// <summary>Holds an on-screen button like the host's hold command, looking at the game after each frame.</summary>
+    public static void Hold(string button, float seconds, Action look)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(GameObject.Find(button).transform.position);
+        Engine.touches.Add(new Touch { position = screen, phase = TouchPhase.Stationary });
+        for (int i = 0; i < seconds / Engine.FrameTime; i++)
+        {
+            Engine.Frame();
+            look();
+        }
+        Engine.touches.Clear();
+        Engine.Frame();
+    }
+
+    /// <summary>Opens an unlocked level of vehicle 1 from its level panel and taps to play.</summary>
+    public static void Level(int level)
+    {
+        DataStorage.current.listOfLevels.Find(l => l.levelID == level).locked = false;
+        Play.Do("call MainMenuScript.LevelSelect " + level, "wait 3", "click TapToPlay");
+    }
+
+    public static Transform Vehicle => Player.instance.transform;
+}
