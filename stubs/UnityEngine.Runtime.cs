@@ -303,7 +303,7 @@ namespace UnityEngine
                     return list;
             }
             Type type = value.GetType();
-            if (type.IsClass && type.IsSerializable)
+            if (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0)
             {
                 object copy = Activator.CreateInstance(type, true);
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
