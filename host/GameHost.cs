@@ -44,6 +44,18 @@ public static partial class GameHost
         Engine.Print("> " + line);
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string rest = line.Substring(words[0].Length).Trim();
+        try
+        {
+            Command(words, rest);
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidCastException)
+        {
+            Engine.Print("bad command: " + line);
+        }
+    }
+
+    static void Command(string[] words, string rest)
+    {
         switch (words[0])
         {
             case "call": Call(words[1], words.Skip(2).ToArray()); Engine.Frame(); break;

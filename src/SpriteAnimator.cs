@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Plays its sprite frames on the object's SpriteRenderer at fps frames per second. A looping
-/// animation starts over; otherwise it stays on the last frame.
+/// Plays its sprite frames once on the object's SpriteRenderer at fps frames per second and stays
+/// on the last one.
 /// </summary>
 [RequireComponent(typeof(SpriteRenderer))]
 public class SpriteAnimator : MonoBehaviour
@@ -11,15 +11,7 @@ public class SpriteAnimator : MonoBehaviour
     [Header("Animation")]
     public Sprite[] frames;
     public int fps = 12;
-    public bool loop;
     public bool playOnEnable;
-
-    bool playing;
-
-    public bool isPlaying
-    {
-        get { return playing; }
-    }
 
     void OnEnable()
     {
@@ -35,10 +27,10 @@ public class SpriteAnimator : MonoBehaviour
         StartCoroutine(PlayFrames());
     }
 
+    // Stops and shows the first frame again.
     public void Stop()
     {
         StopAllCoroutines();
-        playing = false;
         if (frames.Length > 0)
         {
             GetComponent<SpriteRenderer>().sprite = frames[0];
@@ -47,18 +39,10 @@ public class SpriteAnimator : MonoBehaviour
 
     IEnumerator PlayFrames()
     {
-        playing = true;
-        int frame = 0;
-        while (frame < frames.Length)
+        for (int frame = 0; frame < frames.Length; frame++)
         {
             GetComponent<SpriteRenderer>().sprite = frames[frame];
             yield return new WaitForSeconds(1f / fps);
-            frame++;
-            if (loop && frame == frames.Length)
-            {
-                frame = 0;
-            }
         }
-        playing = false;
     }
 }

@@ -115,10 +115,10 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
 
+        // The first enabled camera on an active object tagged MainCamera.
         public static Camera main =>
-            Object.FindObjectOfType<Camera>() is Camera any
-                ? Engine.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled) ?? any
-                : null;
+            Engine.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
+                .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         float aspect => (float)Screen.width / Screen.height;
 

@@ -23,10 +23,15 @@ static class Play
     /// <summary>Starts the host on the current data folder and goes past the splash to the menu.</summary>
     public static void ToMenu()
     {
+        Boot();
+        Do("wait 7", "click StartButton", "wait 1");
+    }
+
+    public static void Boot()
+    {
         printed = new StringWriter();
         Engine.output = printed;
         GameHost.Boot();
-        Do("wait 7", "click StartButton", "wait 1");
     }
 
     /// <summary>Carries out the commands and returns what they printed.</summary>

@@ -39,7 +39,10 @@ public class StartAndSaveTests
     public void NewPlayerWinsLevelOneAndTheSaveKeepsIt()
     {
         Play.NewDataFolder();
-        Play.ToMenu();
+        Play.Boot();
+        Play.Do("wait 7");
+        Assert.Equal(ReferencesScript.hintsList[0], Play.Text("hintText"));
+        Play.Do("click StartButton", "wait 1");
         Assert.Equal("Main_Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Play.ToLevels();
         Play.WinLevel();
