@@ -75,15 +75,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float pitch = 1;
-        public float volume = 1;
-        public bool loop;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
 
         public void Play() => isPlaying = true;
         public void Pause() => isPlaying = false;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip oneShot) => lastOneShot = oneShot;
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class Animator : Behaviour

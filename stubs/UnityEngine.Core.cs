@@ -56,13 +56,6 @@ namespace UnityEngine
             GameObject copy = Engine.Clone(source, null, position, rotation);
             return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && go.GetComponent(typeof(T)) is T found) return found;
-            return null;
-        }
     }
 
     public sealed class GameObject : Object
@@ -93,7 +86,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => !isDestroyed && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -175,8 +167,6 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy && value != enableSent) Engine.SetEnabled(this, value);
             }
         }
-
-        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -186,7 +176,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvokes(this);
     }
 
     public class Transform : Component
@@ -266,8 +255,6 @@ namespace UnityEngine
                 foreach (Transform t in child.SelfAndDescendants())
                     yield return t;
         }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     public class RectTransform : Transform

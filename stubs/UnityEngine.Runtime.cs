@@ -387,8 +387,6 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float delay) => invokes.Add((owner, method, Time.time + delay));
 
-        internal static void CancelInvokes(MonoBehaviour owner) => invokes.RemoveAll(i => i.owner == (object)owner);
-
         // The frame loop
 
         static void RunStarts()
@@ -542,7 +540,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
-    public enum KeyCode { None, Escape, Menu, Space, Return }
+    public enum KeyCode { None, Escape, Menu }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
