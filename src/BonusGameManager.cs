@@ -594,7 +594,8 @@ public class BonusGameManager : MonoBehaviour
         //Buying fuel model
         if (DataStorage.current.availableFuels > 1)
         {
-            DataStorage.current.availableFuels -= 2;
+            FuelManager.instance.DecreaseFuels();
+            FuelManager.instance.DecreaseFuels();
             if (DataStorage.current.restartCounter == 6)
             {
                 AdvertisementManager.instance.ShowInterstitialAfterSixGames();

@@ -118,6 +118,11 @@ public class BonusLevels : MonoBehaviour
         colorRequired = vehicleColorsCombination[levelFound.currentLevel - 1] - (vehicleRequired * 100); // store required color based on vehicle color combination array
         // The required vehicle becomes the selection, so the bonus scene loads it.
         DataStorage.current.vehicleSelected = vehicleRequired; // set current selcted vehicle to the required vehicle
+        if (!DataStorage.current.listOfVehicles.Exists((VehicleClass veh) => veh.vehicleID == vehicleRequired))
+        {
+            DataStorage.current.listOfVehicles.Add(new VehicleClass(vehicleRequired));
+        }
+        VehicleClass vehicle = DataStorage.current.listOfVehicles.Find(delegate (VehicleClass Veh) { return Veh.vehicleID == vehicleRequired; });
 
         colorSprite.sprite = Resources.Load<Sprite>("Vehicles/vehicle_" + vehicleRequired + "_" + colorRequired); // Find the sprite of the vehicle's required color from the folder
         wheelSprite.sprite = Resources.Load<Sprite>("Wheels/wheel_" + wheels[levelFound.currentLevel - 1]); // Find the sprite of the vehilce's required wheel from the folder		
@@ -143,7 +148,7 @@ public class BonusLevels : MonoBehaviour
         {
             // When the wheel is already owned it is equipped on the required vehicle straight
             // away, so the bonus run uses it.
-            DataStorage.current.listOfVehicles[DataStorage.current.vehicleSelected - 1].wheelsSelected = wheels[levelFound.currentLevel - 1];
+            vehicle.wheelsSelected = wheels[levelFound.currentLevel - 1];
             buttonUnlockWheel.SetActive(false);
             checkMarkWheel.transform.GetChild(0).gameObject.SetActive(true);
             checkMarkWheel.transform.GetChild(1).gameObject.SetActive(false);
@@ -151,7 +156,7 @@ public class BonusLevels : MonoBehaviour
         }
 
         // Manage Colors
-        if (DataStorage.current.listOfVehicles[vehicleRequired - 1].lockedColors[colorRequired - 1] == true)
+        if (vehicle.lockedColors[colorRequired - 1] == true)
         {
             int colorNo = colorRequired;
             buttonUnlockColor.SetActive(true);
@@ -167,7 +172,7 @@ public class BonusLevels : MonoBehaviour
         else
         {
             // When the colour is owned it is applied to the required vehicle straight away.
-            DataStorage.current.listOfVehicles[vehicleRequired - 1].vehicleColor = colorRequired;
+            vehicle.vehicleColor = colorRequired;
             buttonUnlockColor.SetActive(false);
             checkMarkColor.transform.GetChild(0).gameObject.SetActive(true);
             checkMarkColor.transform.GetChild(1).gameObject.SetActive(false);

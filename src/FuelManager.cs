@@ -160,12 +160,12 @@ public class FuelManager : MonoBehaviour
                 totalTimePassed = currentTime.Subtract(nextFuelTimer);
                 int minutesPassed = (int)totalTimePassed.TotalMinutes;
                 
-                // Whole ten minute steps past the due time, e.g. 25 minutes late gives 2 fuels and
-                // leaves 5 minutes.
-                fuelsEarned = Mathf.FloorToInt(minutesPassed / 10);
+                // The fuel due at that time and one per whole ten minute step past it, e.g. 25
+                // minutes late gives 3 fuels and leaves 5 minutes.
+                fuelsEarned = Mathf.FloorToInt(minutesPassed / 10) + 1;
 
                 //subtract the full 10 min paces to work with clean numbers
-                TimeSpan tempTimePassed = new TimeSpan(0, 10 * fuelsEarned, 0);
+                TimeSpan tempTimePassed = new TimeSpan(0, 10 * (fuelsEarned - 1), 0);
                 totalTimePassed = totalTimePassed.Subtract(tempTimePassed);
                 DataStorage.current.availableFuels += fuelsEarned;
 

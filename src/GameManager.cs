@@ -218,7 +218,7 @@ public class GameManager : MonoBehaviour
         // been counted since the last reset, then the count starts over. Any other value skips it.
         if (DataStorage.current.availableFuels > 0)
         {
-            DataStorage.current.availableFuels--;
+            FuelManager.instance.DecreaseFuels();
 
             if (DataStorage.current.restartCounter == 6)
             {
@@ -243,7 +243,7 @@ public class GameManager : MonoBehaviour
 
         if (DataStorage.current.availableFuels > 0)
         {
-            DataStorage.current.availableFuels--;
+            FuelManager.instance.DecreaseFuels();
 
             if (DataStorage.current.restartCounter == 6)
             {
@@ -271,7 +271,7 @@ public class GameManager : MonoBehaviour
 
         if (DataStorage.current.availableFuels > 0)
         {
-            DataStorage.current.availableFuels--;
+            FuelManager.instance.DecreaseFuels();
 
             if (DataStorage.current.restartCounter == 6)
             {

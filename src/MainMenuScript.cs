@@ -898,6 +898,7 @@ public class MainMenuScript : MonoBehaviour {
     {
         SoundManager.instance.PlaySound(SoundManager.instance.ClickSound);
         buyWithGold = false;
+        SetActionToPerform(false, false, true);
         CallPopUpPanel(true, true, true, false, "Are You Sure?");
     }
 
@@ -906,6 +907,7 @@ public class MainMenuScript : MonoBehaviour {
     {
         SoundManager.instance.PlaySound(SoundManager.instance.ClickSound);
         buyWithGold = true;
+        SetActionToPerform(false, false, true);
         CallPopUpPanel(true, true, true, false, "Are You Sure?");
     }
 
@@ -1143,8 +1145,8 @@ public class MainMenuScript : MonoBehaviour {
         }
         if(unlockColor)
         {
-            // The colour index is 1-based, and vehicleSelected - 1 is used as a list position.
-            DataStorage.current.listOfVehicles[DataStorage.current.vehicleSelected - 1].lockedColors[colorToUnlock - 1] = false;
+            // The colour index is 1-based; the vehicle is found by ID.
+            DataStorage.current.listOfVehicles.Find(delegate (VehicleClass Veh) { return Veh.vehicleID == DataStorage.current.vehicleSelected; }).lockedColors[colorToUnlock - 1] = false;
             ChooseColorAndWheelsScript.instance.UpdateColor();
             SetUnlockItem(false, false, false);
             SetActionToPerform(false, false, false);
@@ -1168,7 +1170,7 @@ public class MainMenuScript : MonoBehaviour {
         }
         if(bonusUnlockColor)
         {
-            // The bonus path finds the vehicle by ID instead of by list position.
+            // The bonus path finds the vehicle by ID too.
             DataStorage.current.listOfVehicles.Find(delegate (VehicleClass Veh) { return Veh.vehicleID == DataStorage.current.vehicleSelected; }).lockedColors[colorToUnlock - 1] = false;
             BonusLevels.instance.UpdateRequirements();
             SetUnlockItem(false, false, false);

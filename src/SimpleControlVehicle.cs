@@ -83,7 +83,7 @@ public class SimpleControlVehicle : MonoBehaviour
 
         // Time in the air adds up over physics steps. On the first grounded step after any
         // airborne step, a jump longer than 0.3 s is reported to the current mode's manager once.
-        // Then the flag is cleared.
+        // Then the flag and the air time are cleared.
         if (!grounded)
         {
             airTime += Time.deltaTime;
@@ -106,6 +106,7 @@ public class SimpleControlVehicle : MonoBehaviour
                 }
 
                 hasGrounded = false;
+                airTime = 0;
             }
         }
     }

@@ -277,9 +277,9 @@ public class SoundManager : MonoBehaviour
                 if (result > 0)
                 {
                     TimeSpan diff = time1.Subtract(time2);
-                    // This assumes 10 minutes per missing fuel unit, plus the minutes left on the
-                    // current unit. With 7 fuels and 4 minutes left, 4+1+(10-7+1)*10 = 45.
-                    int hoursDiff = diff.Minutes + 1 + ((10 - DataStorage.current.availableFuels+1)*10);
+                    // The minutes left on the current unit, plus 10 minutes per further missing
+                    // fuel unit. With 7 fuels and 4 minutes left, 4+1+(10-7-1)*10 = 25.
+                    int hoursDiff = diff.Minutes + 1 + ((10 - DataStorage.current.availableFuels-1)*10);
                     try
                     {
                         LocalNotification.instance.SetNotification(DataStorage.current.refuelNotificationID, Application.productName, "Your energy has been fully recharged. Come on drive!", hoursDiff);

@@ -50,5 +50,6 @@ public class TrainScript : MonoBehaviour
         yield return new WaitForSeconds(8);
         other.gameObject.transform.SetParent(null);
         other.gameObject.GetComponent<Player>().EnableControls();
+        other.gameObject.GetComponent<Player>().EnableEngineSound(true);
     }
 }

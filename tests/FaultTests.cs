@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -92,5 +93,77 @@ public class FaultTests
 
         Assert.NotEqual(first, second);
         Assert.Equal(ReferencesScript.hintsList[DataStorage.current.hintID], second);
+    }
+
+    [Fact]
+    public void OnlyAJumpOverThreeTenthsOfASecondCountsAsAirTime()
+    {
+        Play.NewDataFolder();
+        Play.ToMenu();
+        Play.ToLevels();
+        Drive.Level(1);
+        int airTimes = 0;
+        string last = "";
+        Action look = () =>
+        {
+            if (GameManager.instance.additionalText.text != last && GameManager.instance.additionalText.text == "AIR TIME: x 1") airTimes++;
+            last = GameManager.instance.additionalText.text;
+        };
+        // The stand-in physics has no gravity: the vehicle is lifted off the ground and set back down.
+        foreach (float seconds in new[] { 0.22f, 0.2f, 0.5f })
+        {
+            Drive.Vehicle.position += new Vector3(0, 3, 0);
+            Drive.Hold("GasButton", seconds, look);
+            Drive.Vehicle.position -= new Vector3(0, 3, 0);
+            Drive.Hold("GasButton", 1.2f, look);
+            Assert.Equal(seconds > 0.3f ? 1 : 0, airTimes);
+        }
+    }
+
+    [Fact]
+    public void TrainGivesTheEngineSoundBackWhenItLetsGo()
+    {
+        Play.NewDataFolder();
+        Play.ToMenu();
+        Play.ToLevels();
+        Drive.Level(4);
+        bool heard = false;
+        Drive.Hold("GasButton", 14, () => heard |= Drive.Vehicle.parent == null && Drive.Vehicle.position.x > 46 && Drive.Vehicle.position.x < 78
+            && Drive.Vehicle.GetComponent<AudioSource>().enabled);
+        Assert.True(heard);
+    }
+
+    [Fact]
+    public void RestartsInsideALevelStartTheFuelTimer()
+    {
+        Play.NewDataFolder();
+        Play.ToMenu();
+        Play.ToLevels();
+        Drive.Level(1);
+        DataStorage.current.availableFuels = 12;
+        for (int i = 0; i < 6; i++) Play.Do("call GameManager.Restart", "wait 3");
+
+        Assert.Equal(6, DataStorage.current.availableFuels);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void VehicleRecordsAreFoundByIdNotByTheOrderTheyWereChosen()
+    {
+        Play.NewDataFolder();
+        Play.ToMenu();
+        DataStorage.current.listOfWorlds[0].lockedVehicles[1] = false;
+        DataStorage.current.listOfWorlds[0].lockedVehicles[2] = false;
+        Play.Do("call MainMenuScript.TogglePlayButton", "click WorldButton1", "wait 1", "click VehicleButton3",
+            "call MainMenuScript.PanelsNavigation 5", "click ColorButton2", "click YesButton", "click ColorButton2");
+        VehicleClass third = DataStorage.current.listOfVehicles.Find(v => v.vehicleID == 3);
+        Assert.Equal(2, third.vehicleColor);
+
+        Bonus.Open(1, 2);
+        VehicleClass second = DataStorage.current.listOfVehicles.Find(v => v.vehicleID == 2);
+        Assert.Equal(2, second.wheelsSelected);
+        Assert.Equal(1, second.vehicleColor);
+        Assert.Equal(2, third.vehicleColor);
+        Play.NoErrors();
     }
 }

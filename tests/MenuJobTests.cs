@@ -79,7 +79,7 @@ public class MenuJobTests : IDisposable
         Play.Do("wait 1", "click BuyVehicle3", "call MainMenuScript.BuyWithDollars", "click YesButton");
         Assert.Equal("Not enough money!", Menu.popUpText.text);
         DataStorage.current.totalGold = 30;
-        Play.Do("click BackButton", "click BuyVehicle3", "call MainMenuScript.BuyWithGold", "click YesButton");
+        Play.Do("click BackButton", "call MainMenuScript.BuyWithGold", "click YesButton");
         Assert.Equal(5, DataStorage.current.totalGold);
         Assert.False(DataStorage.current.listOfWorlds[0].lockedVehicles[2]);
     }
@@ -153,20 +153,21 @@ public class MenuJobTests : IDisposable
         Play.ToMenu();
         Restart(() =>
         {
-            DataStorage.current.availableFuels = 5;
-            DataStorage.current.nextFuelTimer = DateTime.Now.AddMinutes(-25);
+            DataStorage.current.availableFuels = 8;
+            DataStorage.current.nextFuelTimer = DateTime.Now.AddMinutes(-5);
             DataStorage.current.totalGold = 20;
         });
-        Assert.Equal(7, DataStorage.current.availableFuels);
+        Assert.Equal(9, DataStorage.current.availableFuels);
+        Assert.StartsWith("04:5", Play.Live<FuelManager>().fuelTimer.text);
 
-        Play.Do("call MainMenuScript.GetFuelWithGold", "click YesButton");
-        Assert.Equal(17, DataStorage.current.availableFuels);
-        Assert.Equal(0, DataStorage.current.totalGold);
         Play.Do("call MainMenuScript.OnFreeFuelClicked", "click YesButton");
-        Assert.Equal(18, DataStorage.current.availableFuels);
+        Assert.Equal(10, DataStorage.current.availableFuels);
         Assert.Equal("Do you want to watch Video to get 2x fuel?", Menu.popUpText.text);
         Play.Do("click YesButton");
+        Assert.Equal(12, DataStorage.current.availableFuels);
+        Play.Do("click NoButton", "call MainMenuScript.GetFuelWithGold", "click YesButton");
         Assert.Equal(20, DataStorage.current.availableFuels);
+        Assert.Equal(0, DataStorage.current.totalGold);
 
         Play.Do("call MainMenuScript.GetFuelWithGold");
         Assert.Equal("You have reached maximum amount of fuels!", Menu.popUpText.text);
@@ -304,6 +305,7 @@ public class MenuJobTests : IDisposable
             Assert.Contains("AlarmReceiver.setNotification(" + id + ", Offroad Drive,", lost);
             Assert.Contains("AlarmReceiver.CancelNotification(" + id + ")", back);
         }
+        Assert.Contains("AlarmReceiver.setNotification(" + DataStorage.current.refuelNotificationID + ", Offroad Drive, Your energy has been fully recharged. Come on drive!, 5)", lost);
     }
 
     [Fact]
