@@ -66,6 +66,7 @@ public static partial class GameHost
             case "focus": Engine.Broadcast("OnApplicationFocus", bool.Parse(words[1])); Engine.Frame(); break;
             case "wait": Engine.Run(Number(words[1])); break;
             case "show": Show(); break;
+            case "look": Look(rest); break;
             case "data": Data(); break;
             case "quit": Engine.quitRequested = true; break;
             default: Engine.Print("unknown command: " + words[0]); break;
@@ -96,15 +97,22 @@ public static partial class GameHost
         catch (TargetInvocationException e) { Engine.Fail(e.InnerException); }
     }
 
-    // "parent/child" names an object among the children of another, where names repeat.
-    static GameObject Find(string name)
+    // "parent/child" names an object among the children of another, where names repeat. Hidden
+    // objects are found only when asked for.
+    static GameObject Find(string name, bool hidden = false)
     {
-        string[] path = name.Split('/');
-        GameObject found = GameObject.Find(path[0]);
-        foreach (string part in path.Skip(1))
-            found = found?.GetComponentsInChildren<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == part);
+        GameObject found = null;
+        foreach (string part in name.Split('/'))
+        {
+            Transform above = found?.transform;
+            found = Engine.SceneObjects().Where(g => g.name == part && (hidden || g.activeInHierarchy)).OrderBy(g => g.activeInHierarchy ? 0 : 1)
+                .FirstOrDefault(g => above == null || Below(g.transform, above));
+            if (found == null) break;
+        }
         return found;
     }
+
+    static bool Below(Transform t, Transform above) => t.parent != null && (t.parent == above || Below(t.parent, above));
 
     static void Click(string name)
     {
@@ -163,6 +171,21 @@ public static partial class GameHost
             TextMeshProUGUI text = go.GetComponent<TextMeshProUGUI>();
             if (text != null && !string.IsNullOrEmpty(text.text)) Engine.Print("  " + go.name + ": " + text.text.Replace("\n", " / "));
         }
+    }
+
+    static void Look(string name)
+    {
+        GameObject go = Find(name, true);
+        if (go == null)
+        {
+            Engine.Print("nothing to look at: " + name);
+            return;
+        }
+        Transform t = go.transform;
+        Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<Image>()?.sprite;
+        Engine.Print(string.Format(CultureInfo.InvariantCulture, "  {0}: position ({1:0.##}, {2:0.##}), rotation {3:0.#}, scale ({4:0.###}, {5:0.###}), {6}, parent {7}, sprite {8}",
+            go.name, t.position.x, t.position.y, t.eulerAngles.z, t.localScale.x, t.localScale.y,
+            go.activeInHierarchy ? "active" : "inactive", t.parent?.name ?? "none", sprite?.name ?? "none"));
     }
 
     static void Data()

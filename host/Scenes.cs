@@ -217,10 +217,12 @@ public static partial class GameHost
             timers.claimButtons[i].name = "ClaimVehicle" + slot;
             Wire(timers.unlockButtons[i], () => menu.OnPurchaseVehicleClicked(slot));
             Wire(timers.claimButtons[i], () => timers.ClaimReward(index));
+            Hide(timers.unlockButtons[i], timers.claimButtons[i]);
         }
         Under(menu.panelMain, timers.dailyTimerText, timers.hourlyTimerText);
         Under(menu.panelReward, timers.claimRewardButton.transform, timers.claimVehicleButton.transform);
         timers.claimRewardButton.name = "ClaimRewardButton";
+        menu.rewardAnimator.gameObject.AddComponent<RewardChestAnimation>().claimButton = timers.claimRewardButton;
         timers.claimVehicleButton.name = "ClaimVehicleButton";
 
         WorldMapNavigation map = Script<WorldMapNavigation>("WorldMap");
@@ -475,5 +477,18 @@ public static partial class GameHost
             clouds.childs[i] = new MovingLayer.MovingObject { transform = cloud, startAt = 20, resetAt = -20 };
         }
         elements.SetActive(false);
+    }
+}
+
+// The reward panel's animation, as far as the game relies on it: the chest comes up with its Claim
+// button while a money or part reward is drawn, and goes down with it when both are cleared.
+public class RewardChestAnimation : MonoBehaviour
+{
+    public GameObject claimButton;
+
+    void Update()
+    {
+        Animator chest = GetComponent<Animator>();
+        claimButton.SetActive(chest.GetBool("MoneyRewardUp") || chest.GetBool("PartRewardUp"));
     }
 }

@@ -66,7 +66,10 @@ public class MenuJobTests : IDisposable
     {
         Play.NewDataFolder();
         Play.ToMenu();
-        Play.Do("call MainMenuScript.TogglePlayButton", "click WorldButton1", "wait 1", "click VehicleButton1");
+        Play.Do("call MainMenuScript.TogglePlayButton", "click WorldButton1", "wait 1");
+        Assert.Equal(new[] { "BuyVehicle2" }, UnlockTimerScript.instance.unlockButtons.Concat(UnlockTimerScript.instance.claimButtons)
+            .Where(b => b.activeInHierarchy).Select(b => b.name));
+        Play.Do("click VehicleButton1");
         Assert.Equal(10, DataStorage.current.listOfLevels.Count);
         Assert.True(Menu.panelUpgrades.activeSelf);
 
@@ -217,6 +220,20 @@ public class MenuJobTests : IDisposable
         Assert.Equal(2000, DataStorage.current.totalCash);
         Assert.StartsWith("23:59:", UnlockTimerScript.instance.dailyTimerText.text);
         Assert.StartsWith("03:59:", UnlockTimerScript.instance.hourlyTimerText.text);
+    }
+
+    [Fact]
+    public void HourlyRewardDueAloneIsClaimedOnceThenItsClaimButtonHides()
+    {
+        Play.NewDataFolder();
+        Play.ToMenu();
+        Restart(() => DataStorage.current.nextTimeRewardTimer = DateTime.Now.AddHours(-1));
+        Play.Do("call MainMenuScript.OnHourlyRewardClicked");
+        Assert.Equal("500", RewardsManager.instance.valueText.text);
+        Play.Do("click ClaimRewardButton", "click ClaimRewardButton");
+
+        Assert.Equal(500, DataStorage.current.totalCash);
+        Assert.False(UnlockTimerScript.instance.claimRewardButton.activeSelf);
     }
 
     [Fact]
