@@ -368,8 +368,9 @@ public static partial class GameHost
         CameraControl follow = cameraObject.AddComponent<CameraControl>();
         follow.initialPlayerPosition = new Vector3(0, 1, 0);
         follow.offset = new Vector3(0, -1, 0);
-        follow.movingLayer = new GameObject("MovingLayer");
-        follow.movingElements = new GameObject("MovingElements");
+        // The background layers and the birds, plane and clouds ride with the camera.
+        follow.movingLayer = Placeholders.Child("MovingLayer", cameraObject.transform);
+        follow.movingElements = Placeholders.Child("MovingElements", cameraObject.transform);
         for (int w = 1; w <= 3; w++) Ambient(w, follow.movingElements.transform);
 
         LevelProgress progress = cameraObject.AddComponent<LevelProgress>();
