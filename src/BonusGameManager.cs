@@ -152,7 +152,8 @@ public class BonusGameManager : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Menu))
+        // The win screen is not paused, as on focus loss, so its results stay shown.
+        if (Input.GetKeyDown(KeyCode.Menu) && !winPanel.activeSelf)
         {
             //Pause the game when you are playing the game
             PauseGame();
@@ -589,11 +590,11 @@ public class BonusGameManager : MonoBehaviour
 	public void RestartLevel()
 	{
 		SoundManager.instance.PlaySound (SoundManager.instance.ClickSound);
-        // The timescale is restored before loading a scene, because pausing sets it to 0.
-        Time.timeScale = 1;
         //Buying fuel model
         if (DataStorage.current.availableFuels > 1)
         {
+            // The timescale is restored before loading a scene, because pausing sets it to 0.
+            Time.timeScale = 1;
             FuelManager.instance.DecreaseFuels();
             FuelManager.instance.DecreaseFuels();
             if (DataStorage.current.restartCounter == 6)
@@ -639,8 +640,8 @@ public class BonusGameManager : MonoBehaviour
         // Read before currentLevel is advanced below, so the prize awarded is the one for the
         // stage just played and not the next one.
         int rewardIndex = bonusLevel.currentLevel - 1;
-        // A stage counts as beaten only if time is left. Rewards below are still paid whether or
-        // not it was beaten.
+        // A stage counts as beaten only if time is left, and only a beaten stage pays its prize.
+        // Collected coins are paid either way.
         if (timer.timerValue > 0)
         {
             // The last stage is 20. Clearing it marks the world completed and locks it for 24
@@ -665,12 +666,16 @@ public class BonusGameManager : MonoBehaviour
 
         if (rewardsCombinationArray[rewardIndex] == 1)
         {
-            // dollarsEarned starts from the player's whole cash total plus coins and the prize.
+            // dollarsEarned starts from the player's whole cash total plus coins and, for a beaten
+            // stage, the prize.
             // The coin loop in LevelWinAnimations keeps adding to this running figure for display
             // only, because the total was already stored here.
             dollarsEarned = DataStorage.current.totalCash;
             dollarsEarned += coinsCollected;
-            dollarsEarned += moneyRewardsArray[moneyPrizesCollected - 1];
+            if (timer.timerValue > 0)
+            {
+                dollarsEarned += moneyRewardsArray[moneyPrizesCollected - 1];
+            }
             DataStorage.current.totalCash = dollarsEarned;
 
             StartCoroutine(LevelWinAnimations(true, false, moneyRewardsArray[moneyPrizesCollected - 1], 0));
@@ -678,29 +683,37 @@ public class BonusGameManager : MonoBehaviour
         else if (rewardsCombinationArray[rewardIndex] == 2)
         {
             goldEarned = DataStorage.current.totalGold;
-            goldEarned += goldRewardsArray[goldPrizesCollected - 1];
+            if (timer.timerValue > 0)
+            {
+                goldEarned += goldRewardsArray[goldPrizesCollected - 1];
+            }
             DataStorage.current.totalGold = goldEarned;
+            DataStorage.current.totalCash += coinsCollected;
 
             StartCoroutine(LevelWinAnimations(false, true, 0, goldRewardsArray[goldPrizesCollected - 1]));
         }
         else
         {
-            // Any category other than 1 to 3 falls through to the 4WD list.
-            if (partCategory == 1)
+            DataStorage.current.totalCash += coinsCollected;
+            if (timer.timerValue > 0)
             {
-                DataStorage.current.listOfBonusParts[partVehicle - 1].engineParts.Add(partLevel);
-            }
-            else if (partCategory == 2)
-            {
-                DataStorage.current.listOfBonusParts[partVehicle - 1].suspensionParts.Add(partLevel);
-            }
-            else if (partCategory == 3)
-            {
-                DataStorage.current.listOfBonusParts[partVehicle - 1].tiresParts.Add(partLevel);
-            }
-            else
-            {
-                DataStorage.current.listOfBonusParts[partVehicle - 1].fourWDParts.Add(partLevel);
+                // Any category other than 1 to 3 falls through to the 4WD list.
+                if (partCategory == 1)
+                {
+                    DataStorage.current.listOfBonusParts[partVehicle - 1].engineParts.Add(partLevel);
+                }
+                else if (partCategory == 2)
+                {
+                    DataStorage.current.listOfBonusParts[partVehicle - 1].suspensionParts.Add(partLevel);
+                }
+                else if (partCategory == 3)
+                {
+                    DataStorage.current.listOfBonusParts[partVehicle - 1].tiresParts.Add(partLevel);
+                }
+                else
+                {
+                    DataStorage.current.listOfBonusParts[partVehicle - 1].fourWDParts.Add(partLevel);
+                }
             }
             StartCoroutine(LevelWinAnimations(false, false, 0, 0));
         }
@@ -730,8 +743,8 @@ public class BonusGameManager : MonoBehaviour
         // The time and dollar counters advance in about 100 steps. With 100 left on the timer,
         // each frame adds 1.
         float timeStep = timer.timerValue / 100;
-        // moneyPrize / 100 is integer division, so prizes under 100 give a step of 0.
-        int dollarStep = Mathf.RoundToInt(moneyPrize / 100);
+        // Rounded up, so a prize under 100 still counts up by at least 1 a frame.
+        int dollarStep = Mathf.CeilToInt(moneyPrize / 100f);
 
         // Skipped entirely when the timer is 0 or below. In that case the text below shows "0:00".
         while (tempTimer < timer.timerValue)
@@ -762,7 +775,6 @@ public class BonusGameManager : MonoBehaviour
                 while (tempDollars < moneyPrize)
                 {
                     SoundManager.instance.PlaySound(SoundManager.instance.CoinLoop);
-                    // With a step of 0 this loop never reaches moneyPrize.
                     tempDollars += dollarStep;
                     dollarsEarnedText.text = tempDollars.ToString();
                     yield return new WaitForEndOfFrame();

@@ -185,7 +185,8 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Menu))
+        // The win screen is not paused, as on focus loss, so its results stay shown.
+        if (Input.GetKeyDown(KeyCode.Menu) && !winPanel.activeSelf)
         {
             Pause();
         }
@@ -266,11 +267,11 @@ public class GameManager : MonoBehaviour
     {
         SoundManager.instance.PlaySound(SoundManager.instance.ClickSound);
 
-        // Time scale is restored first, since Restart can be pressed from the paused panel.
-        Time.timeScale = 1;
-
         if (DataStorage.current.availableFuels > 0)
         {
+            // Time scale is restored before loading, since Restart can be pressed from the paused
+            // panel. A refused restart leaves the game paused.
+            Time.timeScale = 1;
             FuelManager.instance.DecreaseFuels();
 
             if (DataStorage.current.restartCounter == 6)

@@ -44,9 +44,9 @@ public class LevelProgress : MonoBehaviour {
 		// distanceToPass 500, unitPassed 5, so player x=260 shows 50.
 		sliderValue = Mathf.RoundToInt (currentPlayerPosition / unitPassed);
 		progressBar.value = sliderValue;
-		// The level wins only when the rounded value is exactly 100; levelCleared keeps the win
-		// and achievements from firing again on later frames.
-		if (sliderValue == 100 && !levelCleared) {
+		// The level wins once the rounded value reaches 100; levelCleared keeps the win and
+		// achievements from firing again on later frames.
+		if (sliderValue >= 100 && !levelCleared) {
 			levelCleared = true;
 			Destroy (temp.gameObject);
 			if (DataStorage.current.gameMode == "Classic")

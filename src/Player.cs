@@ -77,7 +77,7 @@ public class Player : MonoBehaviour {
             GetComponent<SimpleControlVehicle>().maxSpeed *= multiply;
             GetComponent<SimpleControlVehicle>().ExternalSpeedChange(true);
             GetComponent<Rigidbody2D>().velocity = new Vector2(vel.x * multiply, vel.y);
-            StartCoroutine(Decelerate(duration));
+            StartCoroutine(Decelerate(duration, vel, multiply));
 
         }
         else if (collision.gameObject.tag == "water")
@@ -92,7 +92,7 @@ public class Player : MonoBehaviour {
         }
     }
 
-    IEnumerator Decelerate(float duration)
+    IEnumerator Decelerate(float duration, Vector2 vel, float multiply)
     {
         yield return new WaitForSeconds(duration);
         Vector2 currentVelocity = this.GetComponent<Rigidbody2D>().velocity;
@@ -113,7 +113,8 @@ public class Player : MonoBehaviour {
 
     private void OnTriggerExit2D(Collider2D collider)
     {
-        if (entered)
+        // Only leaving water gives the halved speed back.
+        if (entered && collider.gameObject.tag == "water")
         {
             entered = false;
             GetComponent<SimpleControlVehicle>().maxSpeed *= 2;
@@ -199,13 +200,17 @@ public class Player : MonoBehaviour {
         }
 
         // Flags are cleared after counting so the next flip starts from the first band. Partial
-        // progress is kept until a full sequence finishes.
+        // progress is kept until a full sequence finishes, and a finished flip also clears the
+        // back flip's partial progress.
         if (rot360f)
         {
             rot90f = false;
             rot180f = false;
             rot270f = false;
             rot360f = false;
+            rot90 = false;
+            rot180 = false;
+            rot270 = false;
 
             // Only the exact string "Classic" goes to GameManager; any other mode goes to
             // BonusGameManager.
@@ -248,12 +253,16 @@ public class Player : MonoBehaviour {
             rot360 = true;
         }
 
+        // A finished back flip also clears the flip's partial progress.
         if (rot360)
         {
             rot90 = false;
             rot180 = false;
             rot270 = false;
             rot360 = false;
+            rot90f = false;
+            rot180f = false;
+            rot270f = false;
 
             if (gameMode == "Classic") // if game is in Classic mode
             {

@@ -32,11 +32,30 @@ public class InLevelJobTests : IDisposable
         Assert.Equal("3", Game.inGameCoinsText.text);
         Assert.Equal(2, GameObject.Find("Coin").GetComponent<Animator>().TriggerCount("isPickedUp"));
         Drive.Hold("GasButton", 3, look);
-        Drive.Hold("TiltForwardButton", 1.8f, look);
+        Drive.Hold("TiltForwardButton", 0.9f, look);
         Drive.Hold("GasButton", 3, look);
-        Drive.Hold("TiltBackButton", 2.5f, look);
+        Drive.Hold("TiltBackButton", 0.9f, look);
+        Drive.Hold("GasButton", 3, look);
         Assert.Contains("FLIP: x 1", messages);
         Assert.Contains("BACK FLIP: x 1", messages);
+        // Front flips in a row leave no back flip behind.
+        Play.Do("call GameManager.Restart", "wait 3", "click TapToPlay");
+        messages.Clear();
+        Drive.Hold("GasButton", 3, look);
+        for (int i = 0; i < 4; i++)
+        {
+            Drive.Hold("TiltForwardButton", 0.9f, look);
+            Drive.Hold("GasButton", 1, look);
+        }
+        Assert.Contains("FLIP: x 1", messages);
+        Assert.DoesNotContain("BACK FLIP: x 1", messages);
+        // A frame that carries the vehicle past the flag from 99 hundredths still wins.
+        float flag = GameObject.Find("Flag").transform.position.x;
+        Drive.Vehicle.position = new Vector3(flag - 1, Drive.Vehicle.position.y, 0);
+        Engine.Frame();
+        Drive.Vehicle.position = new Vector3(flag + 0.6f, Drive.Vehicle.position.y, 0);
+        Play.Do("wait 2");
+        Assert.True(Game.winPanel.activeSelf);
 
         Play.Do("call GameManager.Restart", "wait 3", "click TapToPlay", "wait 50.2");
         Assert.Equal("Hurry up!", Game.additionalText.text);
@@ -59,6 +78,15 @@ public class InLevelJobTests : IDisposable
         Assert.True(inWater <= 7.5f);
         Assert.Contains("AIR TIME: x 1", messages);
         Assert.Equal(10, vehicle.maxSpeed, 3);
+
+        // A second boost before the first has slowed down: each gives back its own speed.
+        Play.Do("call GameManager.Restart", "wait 3");
+        GameObject boost = GameObject.Find("Boost");
+        GameObject second = UnityEngine.Object.Instantiate(boost, boost.transform.parent);
+        second.transform.position = boost.transform.position + new Vector3(3, 0, 0);
+        second.GetComponent<BoostVehicle>().maxSpeedMultiply = 2;
+        Play.Do("click TapToPlay", "hold GasButton 25");
+        Assert.Equal(10, Player.instance.GetComponent<SimpleControlVehicle>().maxSpeed, 3);
     }
 
     [Fact]
@@ -83,15 +111,16 @@ public class InLevelJobTests : IDisposable
         Assert.Equal(6, DataStorage.current.availableFuels);
 
         DataStorage.current.availableFuels = 0;
-        Play.Do("call GameManager.Restart");
+        Play.Do("click TapToPlay", "click PauseButton", "call GameManager.Restart");
         Assert.True(Game.messagePanel.activeSelf);
         Assert.Equal("You are out of fuel! Please refuel to restart current level!", Game.descriptionText.text);
+        Assert.Equal(0, Time.timeScale);
 
-        Play.Do("call GameManager.OnBackButtonClickedFuel", "call GameManager.ActivateQuitPanel");
+        Play.Do("call GameManager.OnBackButtonClickedFuel", "call GameManager.Unpause", "call GameManager.ActivateQuitPanel");
         Assert.True(Game.quitPanel.activeSelf);
         Play.Do("key Escape");
         Assert.False(Game.quitPanel.activeSelf);
-        Play.Do("click TapToPlay", "focus false");
+        Play.Do("focus false");
         Assert.True(Game.pausePanel.activeSelf);
         Assert.Equal(0, Time.timeScale);
 

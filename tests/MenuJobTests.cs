@@ -259,6 +259,19 @@ public class MenuJobTests : IDisposable
 
         Assert.Equal(2, DataStorage.current.listOfBonusLevels[0].currentLevel);
         Assert.Equal(cash + 1000 + 3, DataStorage.current.totalCash);
+
+        // A gold stage pays its gold and the coins.
+        cash = DataStorage.current.totalCash;
+        Play.Do("click ButtonNext", "wait 3", "click BonusButton1", "wait 4", "click PlayBonusButton", "wait 3", "click TapToPlay", "hold GasButton 14", "wait 20");
+        Assert.Equal(5, DataStorage.current.totalGold);
+        Assert.Equal(cash + 3, DataStorage.current.totalCash);
+
+        // A stage reached after its time ran out pays the coins alone and stays unbeaten.
+        cash = DataStorage.current.totalCash;
+        Play.Do("click ButtonNext", "wait 3", "click BonusButton1", "wait 4", "click PlayBonusButton", "wait 3", "click TapToPlay", "wait 60", "hold GasButton 14", "wait 20");
+        Assert.Equal(3, DataStorage.current.listOfBonusLevels[0].currentLevel);
+        Assert.Equal(cash + 3, DataStorage.current.totalCash);
+        Assert.True(BonusGameManager.instance.buttonRestart.activeSelf);
         Play.NoErrors();
     }
 
