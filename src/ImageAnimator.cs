@@ -145,6 +145,7 @@ public class ImageAnimator : MonoBehaviour
             iLastAnimation = animIndex;
             bChangingFrame = false;
             iFrame = 0;
+            pong = false;
         }
 
         // This guard stops a second run from drawing the same frame while one is still waiting.
@@ -164,8 +165,9 @@ public class ImageAnimator : MonoBehaviour
                     case WrapMode.ClampForever:
                         // Stop on last frame
                         iFrame = spriteAnim.images.Length - 1;  // keep to last
-                        // The last frame is shown once more and no further run starts. bPlaying
-                        // stays true.
+                        // The last frame is shown once more and no further run starts. Only
+                        // ClampForever still counts as playing; the others stop and play again
+                        // from frame 0.
                         playNext = false;
                         break;
                     case WrapMode.Loop:
@@ -203,6 +205,11 @@ public class ImageAnimator : MonoBehaviour
 
             if (playNext)
                 StartCoroutine(ChangeSprite(animIndex));
+            else if (wrap != WrapMode.ClampForever)
+            {
+                bPlaying = false;
+                iFrame = 0;
+            }
         }
     }
 

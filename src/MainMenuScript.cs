@@ -138,7 +138,7 @@ public class MainMenuScript : MonoBehaviour {
             }
             else if (panelLevelSelect.activeSelf && !panelVehicleUpgrade.activeSelf && !panelColorSelect.activeSelf && !panelWheelsSelect.activeSelf)
             {
-                PanelsNavigation(2);
+                PanelsNavigation(9);
             }
             else if ((panelVehicleUpgrade.activeSelf || panelColorSelect.activeSelf || panelWheelsSelect.activeSelf) && !panelPopUp.activeSelf)
             {
@@ -568,8 +568,8 @@ public class MainMenuScript : MonoBehaviour {
     void VehicleReward()
     {
         // This maps nextVehicleToUnlock to a set and a vehicle within it. For example, 6 gives (6
-        // - 6 % 5) / 4 + 1 = (6 - 1) / 4 + 1 = 2, then vehicleNumber = 6 - 4 = 2.
-        int setNumber = ((DataStorage.current.nextVehicleToUnlock - DataStorage.current.nextVehicleToUnlock % 5) / 4) + 1;
+        // - 1) / 4 + 1 = 2, then vehicleNumber = 6 - 4 = 2.
+        int setNumber = ((DataStorage.current.nextVehicleToUnlock - 1) / 4) + 1;
         int vehicleNumber = DataStorage.current.nextVehicleToUnlock - (setNumber - 1) * 4;
         GameObject wheel1 = vehicleReward.transform.GetChild(0).gameObject;
         GameObject wheel2 = vehicleReward.transform.GetChild(1).gameObject;
@@ -579,7 +579,7 @@ public class MainMenuScript : MonoBehaviour {
         wheel1.GetComponent<Image>().sprite = wheel;
         wheel2.GetComponent<Image>().sprite = wheel;
         //Vehicle properties
-        GameObject vehicle = (GameObject)Resources.Load("Customization/Vehicle" + ((setNumber-1+vehicleNumber)) + "Customize");
+        GameObject vehicle = (GameObject)Resources.Load("Customization/Vehicle" + (((setNumber-1)*4+vehicleNumber)) + "Customize");
         vehicleReward.GetComponent<Image>().sprite = vehicle.GetComponent<Image>().sprite;
         Vector2 wheelAnchorMin;
         Vector2 wheelAnchorMax;
@@ -942,6 +942,7 @@ public class MainMenuScript : MonoBehaviour {
         SetActionToPerform(false, false, false);
         SetUnlockItem(false, false, false);
         SetUnlockItemBonusStage(false, false);
+        SetUpgradePart(false, false, false, false, false);
     }
 
     //Method used when player confirm purchase

@@ -316,17 +316,19 @@ public class MoneyAchievement : AchievementTemplate
         // If achievement was claimed, raise tier by 1 and unlock IsCompleted state, allowing progress variable to reset and count to new tier.
         if (IsCompleted == true)
         {
-            // The collected array length is checked first whatever the type, so a dollarsSpent
-            // ladder may advance by the collected length instead of its own.
-            if (Tier < AchievementTiers.achievementTierDollarsCollected.Length)
+            // Each type checks its own table, and the new tier's requirement is checked against the
+            // progress already stored.
+            if (type == MoneyAchievementType.dollarsCollected && Tier < AchievementTiers.achievementTierDollarsCollected.Length)
             {
                 Tier++;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
-            else if (Tier < AchievementTiers.achievementTierDollarsSpent.Length)
+            else if (type == MoneyAchievementType.dollarsSpent && Tier < AchievementTiers.achievementTierDollarsSpent.Length)
             {
                 Tier++;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
         }
     }

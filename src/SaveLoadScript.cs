@@ -10,15 +10,21 @@ public static class SaveLoadScript
     public static DataStorage savedGame;
 
     /// <summary>
-    /// Overwrites the whole save file each time; an exception while writing leaves the stream open.
+    /// Overwrites the whole save file each time; the stream is closed even if writing fails.
     /// </summary>
     public static void Save()
     {
         savedGame = DataStorage.current;
         BinaryFormatter bf = new BinaryFormatter();
         FileStream file = File.Create(Application.persistentDataPath + "/savedGame.gd");
-        bf.Serialize(file, savedGame);
-        file.Close();
+        try
+        {
+            bf.Serialize(file, savedGame);
+        }
+        finally
+        {
+            file.Close();
+        }
     }
 
     /// <summary>
@@ -33,9 +39,15 @@ public static class SaveLoadScript
             // The binder restricts which types the file may create.
             bf.Binder = new SavedGameBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/savedGame.gd", FileMode.Open);
-            savedGame = bf.Deserialize(file) as DataStorage;
-            DataStorage.current = savedGame;
-            file.Close();
+            try
+            {
+                savedGame = bf.Deserialize(file) as DataStorage;
+                DataStorage.current = savedGame;
+            }
+            finally
+            {
+                file.Close();
+            }
         }
         else
             DataStorage.current = new DataStorage();

@@ -215,9 +215,9 @@ public class SoundManager : MonoBehaviour
                 if (result > 0)
                 {
                     TimeSpan diff = time1.Subtract(time2);
-                    // The delay is given in minutes, rounded up by one. diff.Hours drops whole
-                    // days, so a 25 h 10 min wait gives 1*60+10+1 = 71.
-                    int hoursDiff = diff.Hours * 60 + diff.Minutes + 1;
+                    // The delay is given in minutes, rounded up by one, so a 25 h 10 min wait
+                    // gives 25*60+10+1 = 1511.
+                    int hoursDiff = (int)diff.TotalHours * 60 + diff.Minutes + 1;
                     try
                     {
                         LocalNotification.instance.SetNotification(DataStorage.current.vehicleNotificationID, Application.productName, "New Vehicle Available!", hoursDiff);
@@ -237,7 +237,7 @@ public class SoundManager : MonoBehaviour
                 if (result > 0)
                 {
                     TimeSpan diff = time1.Subtract(time2);
-                    int hoursDiff = diff.Hours * 60 + diff.Minutes + 1;
+                    int hoursDiff = (int)diff.TotalHours * 60 + diff.Minutes + 1;
                     try
                     {
                         LocalNotification.instance.SetNotification(DataStorage.current.dailyNotificationID, Application.productName, "Daily reward ready to pick up!", hoursDiff);
@@ -257,7 +257,7 @@ public class SoundManager : MonoBehaviour
                 if (result > 0)
                 {
                     TimeSpan diff = time1.Subtract(time2);
-                    int hoursDiff = diff.Hours * 60 + diff.Minutes + 1;
+                    int hoursDiff = (int)diff.TotalHours * 60 + diff.Minutes + 1;
                     try
                     {
                         LocalNotification.instance.SetNotification(DataStorage.current.timedNotificationID, Application.productName, "There is a reward ready to be picked up!", hoursDiff);

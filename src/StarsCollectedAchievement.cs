@@ -233,11 +233,13 @@ public class StarsCollectedAchievement : AchievementTemplate
         // If achievement was claimed, raise tier by 1 and unlock IsCompleted state, allowing progress variable to reset and count to new tier.
         if (IsCompleted == true)
         {
-            // Only advances while tiers remain, so a completed last tier stays completed here.
+            // Only advances while tiers remain, so a completed last tier stays completed here. The
+            // new tier's requirement is checked against the progress already stored.
             if (Tier < AchievementTiers.achievementTierStarsCollected.Length)
             {
                 Tier++;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
         }
     }

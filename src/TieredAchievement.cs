@@ -152,11 +152,13 @@ public abstract class TieredAchievement : AchievementTemplate
 
         tempObject = DataStorage.current.listOfAchievements.Find(ach => ach.achievementID == achievementID);
 
-        // A completed achievement reopens only while its table holds a further tier.
+        // A completed achievement reopens only while its table holds a further tier, and the new
+        // tier's requirement is checked against the progress already stored.
         if (IsCompleted == true && Tier < TierTable.Length)
         {
             Tier++;
             IsCompleted = false;
+            UpdateAchievementProgress(0);
         }
     }
     #endregion

@@ -221,11 +221,13 @@ public class TimeSpentDrivingAchievement : AchievementTemplate
         // If achievement was claimed, raise tier by 1 and unlock IsCompleted state, allowing progress variable to reset and count to new tier.
         if (IsCompleted == true)
         {
-            // Advances a completed achievement only while a further tier exists.
+            // Advances a completed achievement only while a further tier exists, and checks the
+            // new tier's requirement against the progress already stored.
             if (Tier < AchievementTiers.achievementTierTimeSpentDriving.Length)
             {
                 Tier++;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
         }
     }

@@ -169,14 +169,19 @@ public class UnlockTimerScript : MonoBehaviour
 		if (!DataStorage.current.listOfWorlds[currentWorld - 1].lockedVehicles[vehicleToUnlock - 1])
 		{
 			// Slot 4 is the last in a world, so the chain continues at slot 2 of the next world,
-			// but only if that world is already unlocked.
+			// but only if that world exists and is already unlocked. Its record is added if the
+			// map has not opened it yet.
 			if (vehicleToUnlock == 4)
 			{
-				if (currentWorld < worldsUnlocked)
+				if (currentWorld < worldsUnlocked && currentWorld < PlayerPrefs_Manager.numberOfWorlds)
 				{
 					currentWorld++;
 					vehicleToUnlock = 2;
 					DataStorage.current.canSetTimer = true;
+					if (!DataStorage.current.listOfWorlds.Exists(world => world.worldID == currentWorld))
+					{
+						DataStorage.current.listOfWorlds.Add(new WorldClass(currentWorld));
+					}
 				}
 				else
 				{
@@ -266,9 +271,8 @@ public class UnlockTimerScript : MonoBehaviour
 	{
 		worldsUnlocked = DataStorage.current.worldsUnlocked;
 		// Slot ids run four per world: world w holds ids (w-1)*4+1 to (w-1)*4+4, and only slots 2
-		// to 4 are timed. For id 7, 7 % 5 = 2, (7-2)/4 + 1 = 2, so world 2, and 7 - 4 = vehicle 3.
-		// The % 5 is what keeps id 8 in world 2: (8-3)/4 + 1 = 2, vehicle 4.
-		currentWorld = (DataStorage.current.nextVehicleToUnlock - DataStorage.current.nextVehicleToUnlock % 5) / 4 + 1;
+		// to 4 are timed. For id 7, (7-1)/4 + 1 = 2, so world 2, and 7 - 4 = vehicle 3.
+		currentWorld = (DataStorage.current.nextVehicleToUnlock - 1) / 4 + 1;
 		vehicleToUnlock = DataStorage.current.nextVehicleToUnlock - (currentWorld - 1) * 4;
 	}
 

@@ -279,17 +279,19 @@ public class UnlocksAchievement : AchievementTemplate
         // finished.
         if (IsCompleted)
         {
-            // Both tables are checked whatever the type, so the longer table decides how far Tier
-            // can grow.
-            if (Tier < AchievementTiers.achievementTierVehiclesUnlocked.Length)
+            // Each type checks its own table, and the new tier's requirement is checked against the
+            // progress already stored.
+            if (type == UnlocksAchievementType.unlockVehicle && Tier < AchievementTiers.achievementTierVehiclesUnlocked.Length)
             {
                 Tier = Tier + 1;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
-            else if (Tier < AchievementTiers.achievementTierWorldsUnlocked.Length)
+            else if (type == UnlocksAchievementType.unlockWorld && Tier < AchievementTiers.achievementTierWorldsUnlocked.Length)
             {
                 Tier = Tier + 1;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
         }
     }

@@ -326,8 +326,8 @@ public class UpgradeCheckScript : MonoBehaviour
 			fourWDButtonText.text = "Done!";
 		}
 
-		// Each part sets the shared mark on or off in turn, so the 4WD check, being last, decides
-		// its final state.
+		// The engine check sets the shared mark on or off; each later part can only turn it on,
+		// so it shows while any part can be upgraded.
 		if (DataStorage.current.totalCash >= engineCost && engineUpgrade < 10)
 		{
 			hasUpgradeMark.SetActive(true);
@@ -372,8 +372,6 @@ public class UpgradeCheckScript : MonoBehaviour
 		}
 		else
 		{
-			hasUpgradeMark.SetActive(false);
-			
 			for (int x = 0; x < 10; x++)
 			{
 				suspensionExtras[x].transform.GetChild(0).gameObject.SetActive(false);
@@ -397,8 +395,6 @@ public class UpgradeCheckScript : MonoBehaviour
 		}
 		else
 		{
-			hasUpgradeMark.SetActive(false);
-
 			for (int x = 0; x < 10; x++)
 			{
 				tiresExtras[x].transform.GetChild(0).gameObject.SetActive(false);
@@ -422,8 +418,6 @@ public class UpgradeCheckScript : MonoBehaviour
 		}
 		else
 		{
-			hasUpgradeMark.SetActive(false);
-
 			for (int x = 0; x < 10; x++)
 			{
 				fourWDExtras[x].transform.GetChild(0).gameObject.SetActive(false);
@@ -668,6 +662,8 @@ public class UpgradeCheckScript : MonoBehaviour
 			FadeOut(movingPanels[i]);
 			iTween.MoveTo(movingPanels[i], rightPosition.position, 0.1f);
 		}
+		// A click less than half a second ago must not keep the engine panel from showing.
+		canClick = true;
 		OnEngineClicked(true);
 	}
 

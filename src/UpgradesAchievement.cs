@@ -278,17 +278,19 @@ public class UpgradesAchievement : AchievementTemplate
         // finished.
         if (IsCompleted)
         {
-            // Both tables are checked whatever the type, so the longer table decides how far Tier
-            // can grow.
-            if (Tier < AchievementTiers.achievementTierPartsUpgraded.Length)
+            // Each type checks its own table, and the new tier's requirement is checked against the
+            // progress already stored.
+            if (type == UpgradesAchievementType.partsUpgraded && Tier < AchievementTiers.achievementTierPartsUpgraded.Length)
             {
                 Tier = Tier + 1;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
-            else if (Tier < AchievementTiers.achievementTierVehiclesUpgraded.Length)
+            else if (type == UpgradesAchievementType.fullyUpgraded && Tier < AchievementTiers.achievementTierVehiclesUpgraded.Length)
             {
                 Tier = Tier + 1;
                 IsCompleted = false;
+                UpdateAchievementProgress(0);
             }
         }
     }

@@ -52,9 +52,9 @@ public class WorldMapNavigation : MonoBehaviour
 			
 			if(distance > 0.0f)
 			{
-				// Flight takes distance/300 plus half a second, wrapped under 4 seconds, and speed
-				// is reset to match. A distance of 600 gives 2.5 s at 240 units/s.
-				time = ((distance / speed) + 0.5f) % 4.0f;
+				// Flight takes distance/300 plus half a second, at most 4 seconds, and speed is
+				// reset to match. A distance of 600 gives 2.5 s at 240 units/s.
+				time = Mathf.Min((distance / speed) + 0.5f, 4.0f);
 				speed = distance / time;
 			}
 			else
@@ -89,7 +89,7 @@ public class WorldMapNavigation : MonoBehaviour
 
 			if (distance > 0.0f)
 			{
-				time = ((distance / speed) + 0.5f) % 4.0f;
+				time = Mathf.Min((distance / speed) + 0.5f, 4.0f);
 				speed = distance / time;
 			}
 			else

@@ -32,6 +32,11 @@ public class MenuJobTests : IDisposable
         Assert.True(Menu.panelMenu.activeSelf && !Menu.panelSettings.activeSelf);
         Play.Do("key Escape");
         Assert.True(Menu.panelMain.activeSelf && !Menu.panelMenu.activeSelf);
+        Play.ToLevels();
+        Play.Do("call MainMenuScript.CloseReminderPanel", "key Escape");
+        Assert.True(Menu.panelUpgrades.activeSelf && !Menu.panelLevelSelect.activeSelf);
+        Play.Do("key Escape", "key Escape", "key Escape");
+        Assert.True(Menu.panelMain.activeSelf);
 
         Play.Do("wait 31");
         Assert.True(Menu.panelReminder.activeSelf);
@@ -59,6 +64,13 @@ public class MenuJobTests : IDisposable
         Assert.Equal(0.5f, Play.Live<TouchZoom>().map.localScale.x, 3);
         Play.Do("pinch -1000 0.5");
         Assert.Equal(0.2f, Play.Live<TouchZoom>().map.localScale.x, 3);
+
+        // A long flight takes at most four seconds, and no less than a short one.
+        Restart(() => DataStorage.current.currentBalloonPosition = new BalloonPositionClass(-1200, 0));
+        Play.Do("call MainMenuScript.TogglePlayButton", "click WorldButton1", "wait 1");
+        Assert.False(Menu.panelVehicleSelect.activeSelf);
+        Play.Do("wait 3.1");
+        Assert.True(Menu.panelVehicleSelect.activeSelf);
     }
 
     [Fact]
@@ -85,6 +97,30 @@ public class MenuJobTests : IDisposable
         Play.Do("click BackButton", "call MainMenuScript.BuyWithGold", "click YesButton");
         Assert.Equal(5, DataStorage.current.totalGold);
         Assert.False(DataStorage.current.listOfWorlds[0].lockedVehicles[2]);
+
+        // Clearing world 1 with its vehicles claimed times world 2's vehicle 6, even before the map opens world 2.
+        Restart(() =>
+        {
+            DataStorage.current.listOfWorlds[0].lockedVehicles[3] = false;
+            DataStorage.current.nextVehicleToUnlock = 4;
+            DataStorage.current.listOfLevels.Add(new LevelClass(40) { starsCount = 1 });
+        });
+        Assert.Equal(6, DataStorage.current.nextVehicleToUnlock);
+        Restart(() => DataStorage.current.nextVehicleTimer = DateTime.Now.AddMinutes(-1));
+        Assert.Equal("vehicle_6_preview", Menu.vehicleReward.GetComponent<Image>().sprite.name);
+        Play.Do("click ClaimVehicleButton");
+        Assert.False(DataStorage.current.listOfWorlds[1].lockedVehicles[1]);
+
+        // After the last world is cleared no vehicle of a world the game lacks is timed.
+        Restart(() =>
+        {
+            DataStorage.current.worldsUnlocked = 3;
+            DataStorage.current.listOfWorlds.Add(new WorldClass(3) { lockedVehicles = new bool[4] });
+            DataStorage.current.nextVehicleToUnlock = 12;
+            DataStorage.current.listOfLevels.Add(new LevelClass(120) { starsCount = 1 });
+        });
+        Assert.Equal(4, DataStorage.current.worldsUnlocked);
+        Assert.Equal(12, DataStorage.current.nextVehicleToUnlock);
     }
 
     [Fact]
@@ -108,6 +144,13 @@ public class MenuJobTests : IDisposable
         Play.Do("call MainMenuScript.OnUpgradeVehicleClicked 1", "click YesButton");
         Assert.Equal("Not enough money!", Menu.popUpText.text);
         Assert.Equal(1, vehicle.engineUpgrade);
+
+        // The mark shows while the engine can be upgraded, though 4WD costs more than the cash.
+        DataStorage.current.totalCash = 1000;
+        Play.Do("click BackButton", "call MainMenuScript.OnUpgradeVehicleClicked 4", "click YesButton");
+        DataStorage.current.totalCash = 1000;
+        Play.Do("call MainMenuScript.PanelsNavigation 6");
+        Assert.True(upgrades.hasUpgradeMark.activeSelf);
     }
 
     [Fact]
