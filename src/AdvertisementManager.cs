@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -321,10 +320,7 @@ public class AdvertisementManager : MonoBehaviour
 
     private void RequestFacebookInterstitial_1()
     {
-        StringBuilder sb = new StringBuilder();
-        // Ad ID is copied through a StringBuilder; the value passed is the Inspector ID unchanged.
-        sb.Append(FacebookInterstitialID_1);
-        facebook_Interstitial_1 = new AudienceNetwork.InterstitialAd(sb.ToString());
+        facebook_Interstitial_1 = new AudienceNetwork.InterstitialAd(FacebookInterstitialID_1);
         facebook_Interstitial_1.Register(gameObject);
 
         // Set delegates to get notified on changes or when the user interacts with the ad.
@@ -367,9 +363,7 @@ public class AdvertisementManager : MonoBehaviour
     //----------------------------------------
     private void RequestFacebookInterstitial_2()
     {
-        StringBuilder sb = new StringBuilder();
-        sb.Append(FacebookInterstitialID_2);
-        facebook_Interstitial_2 = new AudienceNetwork.InterstitialAd(sb.ToString());
+        facebook_Interstitial_2 = new AudienceNetwork.InterstitialAd(FacebookInterstitialID_2);
         facebook_Interstitial_2.Register(gameObject);
 
         // Set delegates to get notified on changes or when the user interacts with the ad.
@@ -415,9 +409,7 @@ public class AdvertisementManager : MonoBehaviour
 
     private void RequestFacebookRewarded_1()
     {
-        StringBuilder sb = new StringBuilder();
-        sb.Append(FacebookRewardedID_1);
-        facebook_Rewarded_Video_1 = new AudienceNetwork.RewardedVideoAd(sb.ToString());
+        facebook_Rewarded_Video_1 = new AudienceNetwork.RewardedVideoAd(FacebookRewardedID_1);
         facebook_Rewarded_Video_1.Register(gameObject);
 
         facebook_Rewarded_Video_1.RewardedVideoAdDidLoad = (delegate () {
@@ -475,9 +467,7 @@ public class AdvertisementManager : MonoBehaviour
 
     private void RequestFacebookRewarded_2()
     {
-        StringBuilder sb = new StringBuilder();
-        sb.Append(FacebookRewardedID_2);
-        facebook_Rewarded_Video_2 = new AudienceNetwork.RewardedVideoAd(sb.ToString());
+        facebook_Rewarded_Video_2 = new AudienceNetwork.RewardedVideoAd(FacebookRewardedID_2);
         facebook_Rewarded_Video_2.Register(gameObject);
 
         facebook_Rewarded_Video_2.RewardedVideoAdDidLoad = (delegate () {
@@ -533,9 +523,7 @@ public class AdvertisementManager : MonoBehaviour
 
     private void RequestFacebookRewarded_3()
     {
-        StringBuilder sb = new StringBuilder();
-        sb.Append(FacebookRewardedID_3);
-        facebook_Rewarded_Video_3 = new AudienceNetwork.RewardedVideoAd(sb.ToString());
+        facebook_Rewarded_Video_3 = new AudienceNetwork.RewardedVideoAd(FacebookRewardedID_3);
         facebook_Rewarded_Video_3.Register(gameObject);
 
         facebook_Rewarded_Video_3.RewardedVideoAdDidLoad = (delegate () {

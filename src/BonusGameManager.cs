@@ -176,7 +176,7 @@ public class BonusGameManager : MonoBehaviour
         BonusLevelClass bonusLevel = DataStorage.current.listOfBonusLevels.Find(bon => bon.bonusWorldID == DataStorage.current.bonusWorldSelected);
         // Each stage after the first shortens the timer by half a second: with goalTimer.x = 30
         // and stage 5, the timer starts at 30 - 4 * 0.5 = 28.
-        timer.timerValue = goalTimer.x - (float)(bonusLevel.currentLevel - 1) * (0.5f);
+        timer.timerValue = goalTimer.x - (bonusLevel.currentLevel - 1) * 0.5f;
 
         rewardsCombinationArray = AchievementTiers.ReturnBonusCombination(DataStorage.current.bonusWorldSelected);
         moneyRewardsArray = AchievementTiers.ReturnMoneyRewards(DataStorage.current.bonusWorldSelected);
@@ -653,8 +653,7 @@ public class BonusGameManager : MonoBehaviour
             else
             {
                 bonusLevel.isCompleted = true;
-                System.DateTime time = System.DateTime.Now.AddHours(24);
-                bonusLevel.bonusLevelTimeOut = time;
+                bonusLevel.bonusLevelTimeOut = System.DateTime.Now.AddHours(24);
             }
             DataStorage.current.levelsCompleted++;
         }

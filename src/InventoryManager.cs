@@ -141,12 +141,11 @@ public class InventoryManager : MonoBehaviour
                 Destroy(engineArray.transform.GetChild(i).gameObject);
             }
 
-            List<int> partsList = new List<int>();
             // vehicleSelected is 1-based, so vehicle 3 reads index 2. This needs listOfBonusParts
             // to be ordered by vehicle ID, which the padding in
-            // CheckIfPartIsAvailableForAllVehicles keeps. The new List above is replaced at once;
-            // partsList refers to the stored list itself.
-            partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].engineParts;
+            // CheckIfPartIsAvailableForAllVehicles keeps. partsList refers to the stored list
+            // itself.
+            List<int> partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].engineParts;
 
             if (partsList.Count > 0)
             {
@@ -173,8 +172,7 @@ public class InventoryManager : MonoBehaviour
                 Destroy(suspensionArray.transform.GetChild(i).gameObject);
             }
 
-            List<int> partsList = new List<int>();
-            partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].suspensionParts;
+            List<int> partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].suspensionParts;
 
             if (partsList.Count > 0)
             {
@@ -196,8 +194,7 @@ public class InventoryManager : MonoBehaviour
                 Destroy(tiresArray.transform.GetChild(i).gameObject);
             }
 
-            List<int> partsList = new List<int>();
-            partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].tiresParts;
+            List<int> partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].tiresParts;
 
             if (partsList.Count > 0)
             {
@@ -220,8 +217,7 @@ public class InventoryManager : MonoBehaviour
             }
 
 
-            List<int> partsList = new List<int>();
-            partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].fourWDParts;
+            List<int> partsList = DataStorage.current.listOfBonusParts[DataStorage.current.vehicleSelected - 1].fourWDParts;
 
             if (partsList.Count > 0)
             {
