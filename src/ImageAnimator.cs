@@ -135,8 +135,8 @@ public class ImageAnimator : MonoBehaviour
     {
         ImageAnimation spriteAnim = animList[animIndex];
 
-		// WrapMode.Default is 0, so a clip left at Default uses defaultWrapMode instead.
-		WrapMode wrap = (spriteAnim.wrapMode == 0) ? defaultWrapMode : spriteAnim.wrapMode;
+		// A clip left at WrapMode.Default uses defaultWrapMode instead.
+		WrapMode wrap = (spriteAnim.wrapMode == WrapMode.Default) ? defaultWrapMode : spriteAnim.wrapMode;
 
         bool playNext = true;
 
