@@ -80,7 +80,7 @@ public class UnlockTimerScript : MonoBehaviour
 			// frame until hasNextVehicle turns false.
 			if (hasNextVehicle)
 			{
-				ParseStrings();
+				ReadNextVehicleToUnlock();
 				TimeIsUp(vehicleToUnlock);
 			}
 		}
@@ -162,7 +162,7 @@ public class UnlockTimerScript : MonoBehaviour
 	/// </summary>
 	public void LockVehicleForSpecificTime()
 	{
-		ParseStrings();
+		ReadNextVehicleToUnlock();
 
 		// Moves on only once the current target has been claimed; while it is still locked the
 		// stored target and timer stay as they are.
@@ -233,7 +233,7 @@ public class UnlockTimerScript : MonoBehaviour
 		// it has passed.
 		int time = currentTime.CompareTo(vehicleTimer);
 
-		ParseStrings();
+		ReadNextVehicleToUnlock();
 
 		if (time < 0)
 		{
@@ -241,9 +241,9 @@ public class UnlockTimerScript : MonoBehaviour
 
 			// Days in the span are dropped, so only the part below 24 hours is counted down; a
 			// wait of 1 day 2 hours shows as 02:00:00.
-			float displaythis = timeunlock.Hours * 3600 + timeunlock.Minutes * 60 + timeunlock.Seconds;
+			float secondsLeft = timeunlock.Hours * 3600 + timeunlock.Minutes * 60 + timeunlock.Seconds;
 
-			SetTimer(displaythis, vehicleToUnlock);
+			SetTimer(secondsLeft, vehicleToUnlock);
 		}
 		else if(time >= 0 && DataStorage.current.listOfWorlds[currentWorld - 1].lockedVehicles[vehicleToUnlock - 1])
 		{
@@ -267,7 +267,7 @@ public class UnlockTimerScript : MonoBehaviour
 
 	}
 
-	private void ParseStrings()
+	private void ReadNextVehicleToUnlock()
 	{
 		worldsUnlocked = DataStorage.current.worldsUnlocked;
 		// Slot ids run four per world: world w holds ids (w-1)*4+1 to (w-1)*4+4, and only slots 2
@@ -279,45 +279,45 @@ public class UnlockTimerScript : MonoBehaviour
 	/// <summary>
 	/// What happens when time to unlock is up.
 	/// </summary>
-	/// <param name="vehicleID">Vehicle I.</param>
-	public void TimeIsUp(int vehicleID)
+	/// <param name="slot">Slot 2 to 4 of the world.</param>
+	public void TimeIsUp(int slot)
 	{
-		// Arrays hold one entry per timed slot, so vehicleID must be 2 to 4.
-		carTimer[vehicleID - 2].gameObject.SetActive(false);
-		unlockButtons[vehicleID - 2].SetActive(false);
+		// Arrays hold one entry per timed slot, so slot must be 2 to 4.
+		carTimer[slot - 2].gameObject.SetActive(false);
+		unlockButtons[slot - 2].SetActive(false);
 
-		claimButtons[vehicleID - 2].SetActive(true);
+		claimButtons[slot - 2].SetActive(true);
 	}
 
-	void SetTimer(float seconds, int vehicleID)
+	void SetTimer(float seconds, int slot)
 	{
-		carTimer[vehicleID - 2].gameObject.SetActive(true);
-		unlockButtons[vehicleID - 2].SetActive(true);
+		carTimer[slot - 2].gameObject.SetActive(true);
+		unlockButtons[slot - 2].SetActive(true);
 
-		claimButtons[vehicleID - 2].SetActive(false);
+		claimButtons[slot - 2].SetActive(false);
 
 		countDown = seconds;
 
 		// Remembers which label Update writes into; it stays -1 until a timer has been set.
-		activeTimer = vehicleID - 2;
+		activeTimer = slot - 2;
 	}
 
 	/// <summary>
 	/// Disables the timer.
 	/// </summary>
-	/// <param name="vehicleID">Vehicle I.</param>
-	public void DisableTimer(int vehicleID)
+	/// <param name="slotIndex">Slot 2 to 4 of the world, less 2.</param>
+	public void DisableTimer(int slotIndex)
 	{
-		carTimer[vehicleID].gameObject.SetActive(false);
-		unlockButtons[vehicleID].SetActive(false);
-		claimButtons[vehicleID].SetActive(false);
+		carTimer[slotIndex].gameObject.SetActive(false);
+		unlockButtons[slotIndex].SetActive(false);
+		claimButtons[slotIndex].SetActive(false);
 	}
 
 	/// <summary>
 	/// Enables the timer.
 	/// </summary>
-	/// <param name="vehicleID">Vehicle I.</param>
-	public void EnableTimer(int vehicleID)
+	/// <param name="slotIndex">Slot 2 to 4 of the world, less 2.</param>
+	public void EnableTimer(int slotIndex)
 	{
 		currentTime = System.DateTime.Now;
 		vehicleTimer = DataStorage.current.nextVehicleTimer;
@@ -326,10 +326,10 @@ public class UnlockTimerScript : MonoBehaviour
 
 		if (time < 0)
 		{
-			carTimer[vehicleID].gameObject.SetActive(true);
-			unlockButtons[vehicleID].SetActive(true);
+			carTimer[slotIndex].gameObject.SetActive(true);
+			unlockButtons[slotIndex].SetActive(true);
 
-			claimButtons[vehicleID].SetActive(false);
+			claimButtons[slotIndex].SetActive(false);
 		}
 	}
 
@@ -348,7 +348,7 @@ public class UnlockTimerScript : MonoBehaviour
 
 			vehicleUnlockNotifications[reward].SetActive(true);
 
-			ParseStrings();
+			ReadNextVehicleToUnlock();
 
 			MainMenuScript.instance.ShowRewardPanel(false, string.Empty, false, false, false);
 
@@ -370,10 +370,10 @@ public class UnlockTimerScript : MonoBehaviour
 		}
 	}
 
-	public void DisableVehicleNotification(int vehicleID)
+	public void DisableVehicleNotification(int slot)
 	{
 		// Unlike DisableTimer, this takes a slot id and subtracts 2 itself.
-		vehicleUnlockNotifications[vehicleID - 2].SetActive(false);
+		vehicleUnlockNotifications[slot - 2].SetActive(false);
 	}
 
 	#endregion
@@ -484,25 +484,25 @@ public class UnlockTimerScript : MonoBehaviour
 			//Part Reward
 			else
 			{
-				// Part rewards pack three decimal digits: 213 means world 2, part 1 (engine), item
+				// Part rewards pack three decimal digits: 213 means vehicle 2, part 1 (engine), tier
 				// 3. Part digits outside 1 to 4 add nothing but still mark the reward claimed.
-				int worldId = dailyReward.rewardValue / 100;
-				int partId = (dailyReward.rewardValue - worldId * 100) / 10;
-				int itemId = dailyReward.rewardValue % 10;
+				int vehicleId = dailyReward.rewardValue / 100;
+				int partId = (dailyReward.rewardValue - vehicleId * 100) / 10;
+				int partTier = dailyReward.rewardValue % 10;
 
 				switch (partId)
 				{
 					case 1:
-						DataStorage.current.listOfBonusParts[worldId - 1].engineParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].engineParts.Add(partTier);
 						break;
 					case 2:
-						DataStorage.current.listOfBonusParts[worldId - 1].suspensionParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].suspensionParts.Add(partTier);
 						break;
 					case 3:
-						DataStorage.current.listOfBonusParts[worldId - 1].tiresParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].tiresParts.Add(partTier);
 						break;
 					case 4:
-						DataStorage.current.listOfBonusParts[worldId - 1].fourWDParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].fourWDParts.Add(partTier);
 						break;
 				}
 
@@ -630,23 +630,23 @@ public class UnlockTimerScript : MonoBehaviour
 			//Part Reward
 			else
 			{
-				int worldId = timeReward.rewardValue / 100;
-				int partId = (timeReward.rewardValue - worldId * 100) / 10;
-				int itemId = timeReward.rewardValue % 10;
+				int vehicleId = timeReward.rewardValue / 100;
+				int partId = (timeReward.rewardValue - vehicleId * 100) / 10;
+				int partTier = timeReward.rewardValue % 10;
 
 				switch (partId)
 				{
 					case 1:
-						DataStorage.current.listOfBonusParts[worldId - 1].engineParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].engineParts.Add(partTier);
 						break;
 					case 2:
-						DataStorage.current.listOfBonusParts[worldId - 1].suspensionParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].suspensionParts.Add(partTier);
 						break;
 					case 3:
-						DataStorage.current.listOfBonusParts[worldId - 1].tiresParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].tiresParts.Add(partTier);
 						break;
 					case 4:
-						DataStorage.current.listOfBonusParts[worldId - 1].fourWDParts.Add(itemId);
+						DataStorage.current.listOfBonusParts[vehicleId - 1].fourWDParts.Add(partTier);
 						break;
 				}
 
