@@ -94,7 +94,7 @@ public class AchievementPanelScript : MonoBehaviour {
     /// Count of achievements whose reward is ready but not yet claimed. Only the ready branches of
     /// the Update methods raise it and only CheckForNewAchies lowers it; nothing resets it.
     /// </summary>
-    private int isAchievementReady;
+    private int readyAchievements;
 
 
 
@@ -105,7 +105,7 @@ public class AchievementPanelScript : MonoBehaviour {
         // the static field.
         instance = this;
 
-        // Each call adds one to isAchievementReady per claimable achievement, so the indicator
+        // Each call adds one to readyAchievements per claimable achievement, so the indicator
         // decision below must come after all nine calls.
         UpdateTotalDistanceAchievement();
         UpdateStarsCollectedAchievements();
@@ -117,7 +117,7 @@ public class AchievementPanelScript : MonoBehaviour {
         UpdateTimeSpentDrivingAchievement();
         UpdateVehicleBasedAchievements();
 
-        if (isAchievementReady > 0){
+        if (readyAchievements > 0){
             
             // Delayed by two seconds and only started when at least one reward is waiting;
             // StartAnimation then stops itself three seconds later.
@@ -139,9 +139,9 @@ public class AchievementPanelScript : MonoBehaviour {
 
         // If this runs more often than rewards became ready, the counter goes below zero and the
         // indicator stays hidden until enough new rewards push it back above zero.
-        isAchievementReady -= 1;
+        readyAchievements -= 1;
 
-        if (isAchievementReady > 0){
+        if (readyAchievements > 0){
 
             EnableIndicator(true);
         }
@@ -161,7 +161,7 @@ public class AchievementPanelScript : MonoBehaviour {
         UpdateMoneyAchievements();
         UpdateUpgradesAchievements();
 
-        if (isAchievementReady > 0){
+        if (readyAchievements > 0){
 
             EnableIndicator(true);
         }
@@ -211,7 +211,7 @@ public class AchievementPanelScript : MonoBehaviour {
                 achievementControll.distanceAchievementTotal.ClaimAchievementPrize(); 
             });
 
-            isAchievementReady += 1;
+            readyAchievements += 1;
 
         }
         else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
@@ -264,7 +264,7 @@ public class AchievementPanelScript : MonoBehaviour {
                     achievementControll.distanceAchievementsVehicleBased[tempID].ClaimAchievementPrize(); 
                 });
 
-                isAchievementReady += 1;
+                readyAchievements += 1;
             }
             else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 
@@ -318,7 +318,7 @@ public class AchievementPanelScript : MonoBehaviour {
                     achievementControll.starsCollectedAchievements[tempID].ClaimAchievementPrize(); 
                 });
 
-                isAchievementReady += 1;
+                readyAchievements += 1;
             }
             else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 
@@ -367,7 +367,7 @@ public class AchievementPanelScript : MonoBehaviour {
                 achievementControll.levelsCompletedAchievement.ClaimAchievementPrize(); 
             });
 
-            isAchievementReady += 1;
+            readyAchievements += 1;
         }
         else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 
@@ -419,7 +419,7 @@ public class AchievementPanelScript : MonoBehaviour {
                     achievementControll.moneyAchievements[tempID].ClaimAchievementPrize();
                 });
 
-                isAchievementReady += 1;
+                readyAchievements += 1;
             }
             else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 
@@ -470,7 +470,7 @@ public class AchievementPanelScript : MonoBehaviour {
                     achievementControll.unlocksAchievements[tempID].ClaimAchievementPrize(); 
                 });
 
-                isAchievementReady += 1;
+                readyAchievements += 1;
             }
             else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 
@@ -522,7 +522,7 @@ public class AchievementPanelScript : MonoBehaviour {
                     achievementControll.upgradesAchievements[tempID].ClaimAchievementPrize(); 
                 });
 
-                isAchievementReady += 1;
+                readyAchievements += 1;
 
             }
             else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
@@ -575,7 +575,7 @@ public class AchievementPanelScript : MonoBehaviour {
                     achievementControll.performancesAchievements[tempID].ClaimAchievementPrize(); 
                 });
 
-                isAchievementReady += 1;
+                readyAchievements += 1;
             }
             else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 
@@ -622,7 +622,7 @@ public class AchievementPanelScript : MonoBehaviour {
                 achievementControll.timeSpentAchievement.ClaimAchievementPrize(); 
             });
 
-            isAchievementReady += 1;
+            readyAchievements += 1;
         }
         else if (!tempElements.achievementIsCompleted && !tempElements.achievementIsReady){
 

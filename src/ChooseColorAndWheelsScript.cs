@@ -25,7 +25,7 @@ public class ChooseColorAndWheelsScript : MonoBehaviour
 
     // temp values
     int vehicleSelected, worldSelected, colorSelected;
-    GameObject temp;
+    GameObject customizePrefab;
 
     // list to add buttons into
     List<GameObject> buttons = new List<GameObject>();
@@ -63,17 +63,17 @@ public class ChooseColorAndWheelsScript : MonoBehaviour
         Vector2 anchorMinFront = new Vector2();
         Vector2 anchorMaxFront = new Vector2();
 
-        anchorMinBack.x = temp.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMin.x;
-        anchorMinBack.y = temp.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMin.y;
+        anchorMinBack.x = customizePrefab.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMin.x;
+        anchorMinBack.y = customizePrefab.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMin.y;
 
-        anchorMaxBack.x = temp.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMax.x;
-        anchorMaxBack.y = temp.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMax.y;
+        anchorMaxBack.x = customizePrefab.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMax.x;
+        anchorMaxBack.y = customizePrefab.transform.GetChild(0).gameObject.GetComponent<RectTransform>().anchorMax.y;
 
-        anchorMinFront.x = temp.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMin.x;
-        anchorMinFront.y = temp.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMin.y;
+        anchorMinFront.x = customizePrefab.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMin.x;
+        anchorMinFront.y = customizePrefab.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMin.y;
 
-        anchorMaxFront.x = temp.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMax.x;
-        anchorMaxFront.y = temp.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMax.y;
+        anchorMaxFront.x = customizePrefab.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMax.x;
+        anchorMaxFront.y = customizePrefab.transform.GetChild(1).gameObject.GetComponent<RectTransform>().anchorMax.y;
 
         // Vehicle Select Panel
         backWheel.GetComponent<RectTransform>().anchorMin = anchorMinBack;
@@ -96,7 +96,7 @@ public class ChooseColorAndWheelsScript : MonoBehaviour
         colorSelected = DataStorage.current.listOfVehicles.Find(veh => veh.vehicleID == vehicleSelected).vehicleColor;
 
         // SET UP GAMEOBJECT TO INSTANTIATE
-        temp = Resources.Load("Customization/Vehicle" + vehicleSelected + "Customize") as GameObject;
+        customizePrefab = Resources.Load("Customization/Vehicle" + vehicleSelected + "Customize") as GameObject;
 
         // SET UP VEHICLE ON ARROW AND SET PROPER POSITION FOR INDICATORS
         vehicleOnWheelSelect.GetComponent<Image>().sprite = Resources.Load<Sprite>("Vehicles/vehicle_" + vehicleSelected + "_" + colorSelected);

@@ -755,7 +755,7 @@ public class MainMenuScript : MonoBehaviour {
     }
 
     //Method used to select vehicle
-    void ChooseVehicle(int vehicleNo, int vehicleID)
+    void ChooseVehicle(int vehicleNo, int slot)
     {
         SoundManager.instance.PlaySound(SoundManager.instance.ClickSound);
         panelMain.SetActive(false);
@@ -771,20 +771,20 @@ public class MainMenuScript : MonoBehaviour {
             // world 3 this is wheel 81.
             vehicle.wheelsSelected = 1 + ((DataStorage.current.worldSelected - 1) * 40);
         }
-        if (vehicleID > 1) //Reset timer notification
+        if (slot > 1) //Reset timer notification
         {
-            UnlockTimerScript.instance.DisableVehicleNotification(vehicleID);
+            UnlockTimerScript.instance.DisableVehicleNotification(slot);
         }
         //Check if vehicle is unlocked for that world
-        if (!DataStorage.current.listOfWorlds[DataStorage.current.worldSelected - 1].lockedVehicles[vehicleID - 1])
+        if (!DataStorage.current.listOfWorlds[DataStorage.current.worldSelected - 1].lockedVehicles[slot - 1])
         {
             // This is a global vehicle index with 4 vehicles per world. Slot 2 in world 3 gives 2
             // + 8 = 10.
-            DataStorage.current.vehicleSelected = vehicleID + ((DataStorage.current.worldSelected-1) * 4);
+            DataStorage.current.vehicleSelected = slot + ((DataStorage.current.worldSelected-1) * 4);
             UpgradeCheckScript.instance.CheckIfUpgradeIsAvailable();
             UpgradeCheckScript.instance.ResetAll();
             InventoryManager.instance.ResetAll();
-            UpdateLevelsPerWorld(vehicleID);
+            UpdateLevelsPerWorld(slot);
             ActivateUpgradesPanel();
         }
         InventoryManager.instance.CheckIfPartIsAvailableForSpecificVehicle(vehicleNo);
@@ -797,13 +797,13 @@ public class MainMenuScript : MonoBehaviour {
     }
 
     //Method used to update levels and enable correct ones
-    void UpdateLevelsPerWorld(int vehicleID)
+    void UpdateLevelsPerWorld(int slot)
     {
         for (int i = 0; i < 10; i++)
         {
             // Each world has 4 vehicles × 10 levels = 40 levels. World 2, slot 3, button 0 gives
             // 20 + 40 + 1 = 61.
-            int temp = ((vehicleID-1) * 10) + ((DataStorage.current.worldSelected-1) * 40) + i + 1;
+            int temp = ((slot-1) * 10) + ((DataStorage.current.worldSelected-1) * 40) + i + 1;
             levelSelectButtons[i].GetComponent<MenuStars>().levelNumber = temp;
             levelSelectButtons[i].GetComponent<MenuStars>().EnableUnlockedLevels();
             levelSelectButtons[i].GetComponent<Button>().onClick.RemoveAllListeners();
@@ -1205,13 +1205,13 @@ public class MainMenuScript : MonoBehaviour {
     }
 
     //Method used to set upgrade part
-    public void SetUpgradePart(bool upgrade, bool engine, bool suspension, bool tires, bool four4wd)
+    public void SetUpgradePart(bool upgrade, bool engine, bool suspension, bool tires, bool fourWD)
     {
         upgradeVehicle = upgrade;
         upgradeEngine = engine;
         upgradeSuspension = suspension;
         upgradeTires = tires;
-        upgrade4WD = four4wd;
+        upgrade4WD = fourWD;
     }
 
     //Method used when player choose yes on 'are you sure you want to exit' panel

@@ -33,7 +33,7 @@ public class SimpleControlVehicle : MonoBehaviour
     private bool grounded;
     private bool isMobile;
     private bool isSpeedChangedExternal;
-    private bool hasGrounded;
+    private bool wasAirborne;
 
     // Use this for initialization
     private void Awake()
@@ -87,11 +87,11 @@ public class SimpleControlVehicle : MonoBehaviour
         if (!grounded)
         {
             airTime += Time.deltaTime;
-            hasGrounded = true;
+            wasAirborne = true;
         }
         else
         {
-            if(hasGrounded && grounded)
+            if(wasAirborne && grounded)
             {
                 if (airTime > 0.3f)
                 {
@@ -105,7 +105,7 @@ public class SimpleControlVehicle : MonoBehaviour
                     }
                 }
 
-                hasGrounded = false;
+                wasAirborne = false;
                 airTime = 0;
             }
         }

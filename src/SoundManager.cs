@@ -217,10 +217,10 @@ public class SoundManager : MonoBehaviour
                     TimeSpan diff = time1.Subtract(time2);
                     // The delay is given in minutes, rounded up by one, so a 25 h 10 min wait
                     // gives 25*60+10+1 = 1511.
-                    int hoursDiff = (int)diff.TotalHours * 60 + diff.Minutes + 1;
+                    int delayInMinutes = (int)diff.TotalHours * 60 + diff.Minutes + 1;
                     try
                     {
-                        LocalNotification.instance.SetNotification(DataStorage.current.vehicleNotificationID, Application.productName, "New Vehicle Available!", hoursDiff);
+                        LocalNotification.instance.SetNotification(DataStorage.current.vehicleNotificationID, Application.productName, "New Vehicle Available!", delayInMinutes);
                     }
                     catch (Exception ex)
                     {
@@ -237,10 +237,10 @@ public class SoundManager : MonoBehaviour
                 if (result > 0)
                 {
                     TimeSpan diff = time1.Subtract(time2);
-                    int hoursDiff = (int)diff.TotalHours * 60 + diff.Minutes + 1;
+                    int delayInMinutes = (int)diff.TotalHours * 60 + diff.Minutes + 1;
                     try
                     {
-                        LocalNotification.instance.SetNotification(DataStorage.current.dailyNotificationID, Application.productName, "Daily reward ready to pick up!", hoursDiff);
+                        LocalNotification.instance.SetNotification(DataStorage.current.dailyNotificationID, Application.productName, "Daily reward ready to pick up!", delayInMinutes);
                     }
                     catch (Exception ex)
                     {
@@ -257,10 +257,10 @@ public class SoundManager : MonoBehaviour
                 if (result > 0)
                 {
                     TimeSpan diff = time1.Subtract(time2);
-                    int hoursDiff = (int)diff.TotalHours * 60 + diff.Minutes + 1;
+                    int delayInMinutes = (int)diff.TotalHours * 60 + diff.Minutes + 1;
                     try
                     {
-                        LocalNotification.instance.SetNotification(DataStorage.current.timedNotificationID, Application.productName, "There is a reward ready to be picked up!", hoursDiff);
+                        LocalNotification.instance.SetNotification(DataStorage.current.timedNotificationID, Application.productName, "There is a reward ready to be picked up!", delayInMinutes);
                     }
                     catch (Exception ex)
                     {
@@ -279,10 +279,10 @@ public class SoundManager : MonoBehaviour
                     TimeSpan diff = time1.Subtract(time2);
                     // The minutes left on the current unit, plus 10 minutes per further missing
                     // fuel unit. With 7 fuels and 4 minutes left, 4+1+(10-7-1)*10 = 25.
-                    int hoursDiff = diff.Minutes + 1 + ((10 - DataStorage.current.availableFuels-1)*10);
+                    int delayInMinutes = diff.Minutes + 1 + ((10 - DataStorage.current.availableFuels-1)*10);
                     try
                     {
-                        LocalNotification.instance.SetNotification(DataStorage.current.refuelNotificationID, Application.productName, "Your energy has been fully recharged. Come on drive!", hoursDiff);
+                        LocalNotification.instance.SetNotification(DataStorage.current.refuelNotificationID, Application.productName, "Your energy has been fully recharged. Come on drive!", delayInMinutes);
                     }
                     catch (Exception ex)
                     {

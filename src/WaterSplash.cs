@@ -8,7 +8,7 @@ public class WaterSplash : MonoBehaviour
     public GameObject waterAnimation;
 
     private bool isStarted;
-    private Vector3 localPosition;
+    private Vector3 splashPosition;
     private Vector3 collisionPoint;
 
     public void OnTriggerEnter2D(Collider2D other)
@@ -22,8 +22,8 @@ public class WaterSplash : MonoBehaviour
                 // The splash x is the point on this collider's bounds closest to the player. Its y
                 // stays at the splash's own height.
                 collisionPoint = GetComponent<Collider2D>().bounds.ClosestPoint(other.transform.position);
-                localPosition = new Vector3(collisionPoint.x, waterAnimation.transform.position.y, 0);
-                waterAnimation.transform.position = localPosition;
+                splashPosition = new Vector3(collisionPoint.x, waterAnimation.transform.position.y, 0);
+                waterAnimation.transform.position = splashPosition;
                 StartCoroutine(FinishAnimation());
             }
         }
