@@ -10,7 +10,7 @@ public class TimerScript : MonoBehaviour
     public float timerValue;
     public TMPro.TextMeshProUGUI txtTimer;
     private float startTime;
-    private float endTime;
+    private float elapsedTime;
     private bool notificationSent;
     private bool isStopped = true;
 
@@ -79,9 +79,9 @@ public class TimerScript : MonoBehaviour
             isStopped = true;
             // Elapsed time is the start value minus what is left. 60 started with 12.3 left gives
             // 47.7, sent as 48.
-            endTime = startTime - timerValue;
+            elapsedTime = startTime - timerValue;
 
-            AchievementControll.instance.UpdateTimeSpentDrivingAchievement(Mathf.CeilToInt(endTime));
+            AchievementControll.instance.UpdateTimeSpentDrivingAchievement(Mathf.CeilToInt(elapsedTime));
         }
         
     }
